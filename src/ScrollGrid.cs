@@ -1,0 +1,286 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+// a list that generate items dynamically
+public class ScrollGrid : MonoBehaviour {
+    /// <summary>
+    /// Called once for each pooled view when it is created. Whatever is stored in userData stays
+    /// with that view for as long as it exists.
+    /// </summary>
+    public delegate void CreateListItemFunc(GameObject rootGameObject, out object userData);
+    /// <summary>
+    /// Called when a pooled view takes a new index, or on a forced refresh. It must fill the view
+    /// from listItem.Index.
+    /// </summary>
+    public delegate void RefreshListItemFunc(GridItem listItem);
+
+    // the wrapped list item
+    public class GridItem {
+        public GameObject RootGameObject;
+        public object UserData; // user's data container, UI items usually
+
+        /// <summary>
+        /// -1 means no index. Setting Index also shows or hides the view, so a view is active only
+        /// while it holds a real index.
+        /// </summary>
+        protected int _Index = -1;
+        public int Index
+        {
+            get { return _Index; }
+            set {
+                _Index = value;
+                RootGameObject.SetActive(_Index != -1);
+            }
+        }
+
+        public void destory() {
+            if (RootGameObject) {
+                GameObject.Destroy(RootGameObject);
+                RootGameObject = null;
+            }
+        }
+    }
+
+    // necessary, callback to create a list item
+    public GameObject ListItemTemplate; // item's root node, there should be only one root node in list item
+    public ScrollRect ScrollRect; // scrollrect use to roll list
+    public RectTransform ScrollContent; // will set size delta, so the scroll will behave as a infinite list
+    public CreateListItemFunc OnCreateListItem;
+
+
+    // necessary, callback to refresh list item for now
+    protected bool m_dirty = false;
+    protected int _ItemCount = 0;
+    public int ItemCount {
+        get { return _ItemCount; }
+        set {
+            // Only a real change marks the layout dirty, so setting the same count every frame
+            // does not rebuild the pool.
+            if (value != _ItemCount) {
+                _ItemCount = value;
+                m_dirty = true;
+            }
+        }
+    }
+
+
+    public RefreshListItemFunc OnRefreshListItem;
+
+    /// <summary>
+    /// Takes effect on the next Update, which refreshes every view still in the window and then
+    /// clears the flag.
+    /// </summary>
+    public void forceRefreshAll() {
+        m_forceRefreshAll = true;
+    }
+
+    // necesssary, item can find by it's opsition
+    public float GridItemHeight = 100; // grid item height
+    public float GridItemWidth = 100; // grid item width
+    protected float m_scroolRectHeight;
+    protected List<GridItem> m_allListItems = new List<GridItem>();
+    protected int m_maxItemCount;
+    protected float m_itemWidth;
+    protected float m_itemHeight;
+    protected int m_colCount;
+    protected int m_rowCount;
+
+    protected bool m_forceRefreshAll = false;
+    public GridItem getListItemByIndex(int index) {
+        // Returns null when no view currently shows that index, for example when it is scrolled
+        // out of the window.
+        GridItem retItem = m_allListItems.Find(p=>p.Index == index);
+        return retItem;
+    }
+
+
+    void Start ()
+    {
+        var listItemRectTrans = ListItemTemplate.GetComponent<RectTransform>();
+        var scrollRectTrans = this.GetComponent<RectTransform>();
+        // The height is read only once. The pool size comes from it, so resizing the view later
+        // does not change the pool.
+        m_scroolRectHeight = scrollRectTrans.rect.height;
+
+
+        // Without a LayoutElement the item size stays 0, and views sit at their cell's top-left
+        // corner instead of its centre.
+        var layoutEle = ListItemTemplate.GetComponent<LayoutElement>();
+        if (layoutEle) {
+            m_itemWidth = layoutEle.preferredWidth;
+            m_itemHeight = layoutEle.preferredHeight;
+        }
+
+
+    }
+
+    public float getScrollContentPosition() {
+        return ScrollRect.content.transform.localPosition.y;
+    }
+
+    bool m_hasSetScrollContentPosition = false;
+    float m_wantedPos = 0;
+    /// <summary>
+    /// Inertia is turned off so leftover velocity does not carry the content past the new position.
+    /// resumeInertia turns it back on a frame later and reapplies the position.
+    /// </summary>
+    public void setScrollContentPosition(float pos) {
+        var newLocalPos = new Vector3(ScrollRect.content.transform.localPosition.x, pos, ScrollRect.content.transform.localPosition.z);
+        ScrollRect.content.transform.localPosition = newLocalPos;
+
+        //disable inertia of scroll
+        ScrollRect.inertia = false;
+        m_hasSetScrollContentPosition = true;
+        m_wantedPos = pos;
+
+        forceRefreshAll();
+
+    }
+	
+    void Update () {
+	    if (m_dirty) {
+            recalcScrollContentLayout();
+            m_dirty = false;
+        }
+
+        var scrollRectTrans = ScrollRect.GetComponent<RectTransform>();
+        var topOfContentTransLocalY = ScrollContent.transform.localPosition.y - scrollRectTrans.rect.height * (1 - scrollRectTrans.pivot.y);
+        // This holds the lowest visible index: the top row times the column count. An offset of
+        // 250, a cell height of 100 and 3 columns give 2*3 = 6.
+        int maxVisibleItemIndex = ((int)(topOfContentTransLocalY/ GridItemHeight)) * m_colCount;
+        // The window is as long as the pool. With a pool of 18, indexes 6..23 are shown.
+        int minVisibleItemIndex = maxVisibleItemIndex + m_maxItemCount - 1;
+
+        maxVisibleItemIndex = Mathf.Max(maxVisibleItemIndex, 0);
+        // With ItemCount 0 this becomes -1, so nothing is assigned below and every view stays
+        // hidden.
+        minVisibleItemIndex = Mathf.Min(minVisibleItemIndex, ItemCount - 1);
+
+        var cachedItemIndexes = new List<int>();
+        var cachedItems = new Stack<GridItem>();
+
+        // Views still inside the window keep their index and content. The rest are hidden and
+        // stacked for reuse.
+        foreach (var item in m_allListItems) {
+            if (item.Index >= maxVisibleItemIndex && item.Index <= minVisibleItemIndex) {
+                if (m_forceRefreshAll) {
+                    OnRefreshListItem(item);
+                }
+
+                cachedItemIndexes.Add(item.Index);
+
+            } else {
+                item.Index = -1;
+                cachedItems.Push(item);
+            
+            }
+        }
+
+        m_forceRefreshAll = false;
+
+        // The window is never longer than the pool, so each index without a view can take one from
+        // the stack.
+        for (int itemIndex = maxVisibleItemIndex; itemIndex <= minVisibleItemIndex; ++itemIndex) {
+            if (!cachedItemIndexes.Contains(itemIndex)) {
+                GridItem item = cachedItems.Pop();
+                if (item != null) {
+                    item.Index = itemIndex;
+                    item.RootGameObject.transform.localPosition = getListItemPositionByIndex(itemIndex);
+
+                    OnRefreshListItem(item);
+                } else {
+                    throw new Exception("item pool have not enough items, caused by bug");
+                }
+            }
+        }
+
+        StartCoroutine("resumeInertia");
+
+    }
+
+    IEnumerator resumeInertia() {
+        //resume inertia of scroll rect
+        yield return null;
+        {
+            // Acts only after setScrollContentPosition has turned inertia off.
+            if (!ScrollRect.inertia) {
+                ScrollRect.inertia = true;
+                var vPos = new Vector3(ScrollRect.content.transform.localPosition.x, m_wantedPos,
+                    ScrollRect.content.transform.localPosition.z);
+                ScrollRect.content.transform.localPosition = vPos;
+            }
+        }
+    }
+
+    Vector3 getListItemPositionByIndex(int itemIndex) {
+        // Integer division happens before the float conversion, so index 7 with 3 columns is row
+        // 2, column 1.
+        float fRow = itemIndex / m_colCount;
+        float y = fRow * GridItemHeight;
+
+        float fCol = itemIndex % m_colCount;
+        float x = fCol * GridItemWidth;
+
+        // Positions are measured from the content's top-left corner, and y grows downward. The
+        // half-size offset centres the view in its cell.
+        return new Vector3(x + m_itemWidth/2, -y - m_itemHeight/2, 0);
+    }
+
+    void recalcScrollContentLayout() {
+        ScrollContent.anchorMin = new Vector2(0, 1);
+        ScrollContent.anchorMax = new Vector2(0, 1);
+
+        var scrollViewRectTrans = ScrollContent.transform.parent.transform as RectTransform;
+
+        // Counts only the columns that fit fully across the parent. A width of 320 with 100-wide
+        // cells gives 3 columns.
+        m_colCount = (int) (scrollViewRectTrans.rect.width/GridItemWidth);
+        // Rounds up so a partial last row still gets height. 7 items in 3 columns need 3 rows.
+        m_rowCount = (int) Math.Ceiling((double) ItemCount/m_colCount);
+
+        var height = m_rowCount * GridItemHeight;
+
+        //important, make sure scrollrect has the same left side as parent
+        var newPos = Vector3.zero + new Vector3(-scrollViewRectTrans.pivot.x*scrollViewRectTrans.rect.width, ScrollContent.transform.localPosition.y, 0);
+        ScrollContent.transform.localPosition = newPos;
+
+        ScrollContent.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
+        // One extra row covers the partly visible rows at both edges. A height of 450 with
+        // 100-high cells gives (5+1)*3 = 18 views.
+        m_maxItemCount = ((int)(Mathf.CeilToInt(m_scroolRectHeight / GridItemHeight)) + 1) * m_colCount;
+
+        resizeListItemCount(m_maxItemCount);
+    }
+
+    void resizeListItemCount(int itemCount) {
+        if (itemCount > m_allListItems.Count) {
+            for (int i = m_allListItems.Count; i < itemCount; ++i) {
+                //create a new item and add to end
+                var listItemObj = GameObject.Instantiate(ListItemTemplate);
+                listItemObj.transform.SetParent(ScrollContent.transform);
+                listItemObj.transform.localScale = Vector3.one;
+
+                var item = new GridItem();
+                item.RootGameObject = listItemObj;
+                // The view is already parented and scaled when the callback receives it.
+                OnCreateListItem(item.RootGameObject, out item.UserData);
+                m_allListItems.Add(item);
+            }
+        } else {
+            for (int i = m_allListItems.Count; i > m_allListItems.Count; --i) {
+                //remove first item;
+                var item = m_allListItems[0];
+                item.destory();
+                m_allListItems.Remove(item);
+            }
+        }
+
+        //reset index, and be ready to display item
+        foreach (var p in m_allListItems) {
+            p.Index = -1;
+        }
+    }
+}
