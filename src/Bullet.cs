@@ -50,7 +50,7 @@ public class Bullet : MonoBehaviour {
             Target.CurrentHp -= 10;
         }
 
-        BulletFactory.getSingleton().removeBullet(this);
+        Singleton<BulletFactory>.getSingleton().removeBullet(this);
     }
 
 }

@@ -1,0 +1,7 @@
+//子弹类型
+public enum BulletType
+{
+    CannonBullet,
+    AircraftBullet,
+    AirDefenseArtilleryBullet,
+}

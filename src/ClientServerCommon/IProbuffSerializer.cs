@@ -1,0 +1,10 @@
+namespace ClientServerCommon
+{
+    /// <summary>
+    /// Writes one message body.
+    /// </summary>
+    public interface IProbuffSerializer
+    {
+        byte[] serialize(object message);
+    }
+}

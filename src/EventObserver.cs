@@ -1,0 +1,7 @@
+/// <summary>
+/// Receives the events it subscribed to on the EventSystem.
+/// </summary>
+public interface EventObserver
+{
+    void handleEvent(EventObject eventObject);
+}

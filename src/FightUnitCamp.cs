@@ -1,0 +1,6 @@
+//阵营
+public enum FightUnitCamp
+{
+    CampA,
+    CampB,
+}

@@ -1,0 +1,61 @@
+// Stand-in for the Unity engine's WWW: a real HTTP request (POST when there is data), done in the
+// background; a coroutine that yields it resumes once it is done. See README.
+using System;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWW : CustomYieldInstruction
+    {
+        static readonly System.Net.Http.HttpClient ms_client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        Task m_task;
+
+        public string url { get; private set; }
+        public string error { get; private set; }
+        public byte[] bytes { get; private set; } = new byte[0];
+
+        public WWW(string url) : this(url, null)
+        {
+        }
+
+        public WWW(string url, byte[] postData)
+        {
+            this.url = url;
+            m_task = send(postData);
+        }
+
+        async Task send(byte[] postData)
+        {
+            try
+            {
+                System.Net.Http.HttpResponseMessage response = postData == null
+                    ? await ms_client.GetAsync(url)
+                    : await ms_client.PostAsync(url, new System.Net.Http.ByteArrayContent(postData));
+                bytes = await response.Content.ReadAsByteArrayAsync();
+                if (!response.IsSuccessStatusCode)
+                {
+                    error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+        }
+
+        public bool isDone
+        {
+            get { return m_task.IsCompleted; }
+        }
+
+        public string text
+        {
+            get { return System.Text.Encoding.UTF8.GetString(bytes); }
+        }
+
+        public override bool keepWaiting
+        {
+            get { return !isDone; }
+        }
+    }
+}
