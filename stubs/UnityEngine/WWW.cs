@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's WWW: a real HTTP request (POST when there is data), done in the
-// background; a coroutine that yields it resumes once it is done. See README.
+// background; a coroutine that yields it resumes once it is done. WWW.pending (host, not Unity API)
+// counts the requests not done yet. See README.
 using System;
 using System.Threading.Tasks;
 
@@ -9,6 +10,13 @@ namespace UnityEngine
     {
         static readonly System.Net.Http.HttpClient ms_client = new System.Net.Http.HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         Task m_task;
+        static int ms_pending;
+
+        /// <summary>host: how many requests are not done yet.</summary>
+        public static int pending
+        {
+            get { return ms_pending; }
+        }
 
         public string url { get; private set; }
         public string error { get; private set; }
@@ -21,6 +29,7 @@ namespace UnityEngine
         public WWW(string url, byte[] postData)
         {
             this.url = url;
+            System.Threading.Interlocked.Increment(ref ms_pending);
             m_task = send(postData);
         }
 
@@ -41,6 +50,7 @@ namespace UnityEngine
             {
                 error = e.Message;
             }
+            System.Threading.Interlocked.Decrement(ref ms_pending);
         }
 
         public bool isDone
