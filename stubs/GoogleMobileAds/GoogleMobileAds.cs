@@ -114,7 +114,6 @@ namespace GoogleMobileAds.Api
 
     public interface IInAppPurchaseResult
     {
-        string ProductId { get; }
         void FinishPurchase();
     }
 
