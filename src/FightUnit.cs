@@ -123,7 +123,7 @@ public abstract class FightUnit : MonoBehaviour  {
     //对于搜索目标， 判断该统是否已经被摧毁
     public bool isDestroied()
     {
-        return false;
+        return CurrentHp <= 0;
     }
 
     public delegate void TickHandler(float delta);
