@@ -44,7 +44,7 @@ public class iTween : MonoBehaviour
         {
             Vector3 position = transform.position;
             Vector3 toNext = m_path[m_next] - position;
-            if (m_orientToPath && toNext.sqrMagnitude > 0)
+            if (m_orientToPath && toNext.sqrMagnitude > 1e-10f)
             {
                 transform.rotation = Quaternion.LookRotation(toNext);
             }
