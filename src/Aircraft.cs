@@ -39,6 +39,7 @@ public class Aircraft : FightUnit , IModeSwitchAble
     {
         Vector3 start = Position;
         Vector3 end = Target.Position;
+        Debug.Log(string.Format("flyToTarget --> {0} {1}", Target.Camp, Target.name));
          
         float distance = Vector3.Distance(start, end);
 

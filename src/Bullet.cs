@@ -13,6 +13,7 @@ public class Bullet : MonoBehaviour {
 
         Source = source;
         Target = target;
+        Debug.Log(string.Format("Shoot --> {0} {1} at {2} {3}", source.Camp, source.name, target.Camp, target.name));
 
         // The target position is read once, when the shot is fired. The shell flies to that point
         // even if the target moves.
