@@ -112,12 +112,18 @@ static class Program
                     case "gui":
                         GUI.queueClick(rest);
                         break;
+                    case "scroll":
+                        string[] nameDelta = rest.Split(' ');
+                        ScrollRect scrollRect = find(nameDelta[0]).GetComponent<ScrollRect>();
+                        if (scrollRect == null) throw new ArgumentException(nameDelta[0] + " has no ScrollRect");
+                        scrollRect.content.localPosition += new Vector3(0, float.Parse(nameDelta[1]), 0);
+                        break;
                     case "net":
                         if (rest != "on" && rest != "off") throw new ArgumentException("net on|off");
                         Application.internetReachability = rest == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
                         break;
                     default:
-                        throw new ArgumentException("unknown command " + words[0] + " (frames N, wait, add, click, type, press, release, touch, gui, net, show, quit)");
+                        throw new ArgumentException("unknown command " + words[0] + " (frames N, wait, add, click, type, press, release, touch, gui, scroll, net, show, quit)");
                 }
             }
             catch (Exception e)
@@ -195,7 +201,7 @@ static class Program
         {
             line += " (" + t.position.x.ToString("0.##") + ", " + t.position.y.ToString("0.##") + ")";
         }
-        foreach (Text text in t.GetComponents<Text>()) line += " \"" + text.text + "\"";
+        foreach (Text text in t.GetComponents<Text>()) line += text.enabled ? " \"" + text.text + "\"" : "";
         foreach (InputField field in t.GetComponents<InputField>()) line += " \"" + field.text + "\"";
         Console.WriteLine(line);
         foreach (Transform child in t)
