@@ -94,10 +94,10 @@ static class Program
                         foreach (IPointerClickHandler h in find(rest).GetComponents<IPointerClickHandler>()) h.OnPointerClick(pointer(rest));
                         break;
                     case "press":
-                        foreach (IPointerDownHandler h in find(rest).GetComponents<IPointerDownHandler>()) h.OnPointerDown(pointer(rest));
+                        foreach (IPointerDownHandler h in find(rest.Split(' ')[0]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(pointer(rest));
                         break;
                     case "release":
-                        foreach (IPointerUpHandler h in find(rest).GetComponents<IPointerUpHandler>()) h.OnPointerUp(pointer(rest));
+                        foreach (IPointerUpHandler h in find(rest.Split(' ')[0]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(pointer(rest));
                         break;
                     case "type":
                         string[] nameText = rest.Split(' ', 2);
@@ -167,9 +167,18 @@ static class Program
         return go;
     }
 
-    static PointerEventData pointer(string name)
+    /// <summary>
+    /// "Name" or "Name X Y": the pointer on the named object, at that screen point if one is given.
+    /// </summary>
+    static PointerEventData pointer(string nameAndPoint)
     {
-        return new PointerEventData { pointerPress = find(name) };
+        string[] words = nameAndPoint.Split(' ');
+        PointerEventData data = new PointerEventData { pointerPress = find(words[0]) };
+        if (words.Length == 3)
+        {
+            data.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+        }
+        return data;
     }
 
     /// <summary>
