@@ -62,6 +62,14 @@ sealed class HostProcess : IDisposable
         throw new TimeoutException("no \"" + marker + "\" from the host; it printed:\n" + output);
     }
 
+    /// <summary>
+    /// The last screen the host printed in this output.
+    /// </summary>
+    public static string LastScreen(string output)
+    {
+        return output.Substring(output.LastIndexOf("--- screen ---"));
+    }
+
     public void Dispose()
     {
         try { m_process.StandardInput.WriteLine("quit"); } catch (IOException) { }

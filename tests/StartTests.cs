@@ -5,11 +5,6 @@ using Xunit;
 
 public class StartTests
 {
-    static string screen(string output)
-    {
-        return output.Substring(output.LastIndexOf("--- screen ---"));
-    }
-
     [Fact]
     public void StartUpOpensMenuAndPromptAndTakesTheServersAdSetting()
     {
@@ -19,8 +14,8 @@ public class StartTests
             string output = host.Run("wait\nshow");
             Assert.Contains("MtaService: start statistics with app key", output);
             Assert.Contains("result:True\n", output);
-            Assert.Contains("  BottomLayer\n    UIMenu\n", screen(output));
-            Assert.Contains("  TopLayer\n    UIInputName\n", screen(output));
+            Assert.Contains("  BottomLayer\n    UIMenu\n", HostProcess.LastScreen(output));
+            Assert.Contains("  TopLayer\n    UIInputName\n", HostProcess.LastScreen(output));
         }
         using (HostProcess host = new HostProcess(data, noAds: true))
         {
@@ -37,8 +32,8 @@ public class StartTests
         File.WriteAllText(Path.Combine(data, "tmp"), "not a record");
         using (HostProcess host = new HostProcess(data))
         {
-            Assert.Contains("UIInputName", screen(host.Run("click ButtonOk\nshow")));
-            Assert.DoesNotContain("UIInputName", screen(host.Run("type TextName Ann\nclick ButtonOk\nshow")));
+            Assert.Contains("UIInputName", HostProcess.LastScreen(host.Run("click ButtonOk\nshow")));
+            Assert.DoesNotContain("UIInputName", HostProcess.LastScreen(host.Run("type TextName Ann\nclick ButtonOk\nshow")));
         }
         byte[] bytes = File.ReadAllBytes(Path.Combine(data, "tmp"));
         Probuff.PlayerScore saved = (Probuff.PlayerScore)new ProbuffDeserializer<Probuff.PlayerScore>().deserialize(bytes);
@@ -46,7 +41,7 @@ public class StartTests
         Assert.False(string.IsNullOrEmpty(saved.userUUID));
         using (HostProcess host = new HostProcess(data))
         {
-            string again = screen(host.Run("show"));
+            string again = HostProcess.LastScreen(host.Run("show"));
             Assert.Contains("UIMenu", again);
             Assert.DoesNotContain("UIInputName", again);
         }
