@@ -27,15 +27,6 @@ namespace UnityEngine
             return clip;
         }
 
-        /// <summary>
-        /// Host and tests: a clip made in code from its keys.
-        /// </summary>
-        public void addKey(float time, Vector3 position)
-        {
-            m_keys.Add((time, position));
-            length = Mathf.Max(length, time);
-        }
-
         internal Vector3 positionAt(float time)
         {
             if (time <= m_keys[0].time)

@@ -235,7 +235,18 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get { return m_sprite; } set { m_sprite = value; } }
+        public Sprite sprite
+        {
+            get { return m_sprite; }
+            set
+            {
+                if (m_sprite != value)
+                {
+                    Debug.Log("SpriteRenderer " + name + ": shows " + (value == null ? "nothing" : value.name));
+                }
+                m_sprite = value;
+            }
+        }
         [SerializeField]
         Sprite m_sprite;
         public Color color = Color.white;
