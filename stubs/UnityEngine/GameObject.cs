@@ -191,7 +191,7 @@ namespace UnityEngine
             get { return m_gameObject.transform; }
         }
 
-        public new string name
+        public override string name
         {
             get { return m_gameObject.name; }
             set { m_gameObject.name = value; }

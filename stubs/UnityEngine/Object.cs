@@ -14,7 +14,7 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name { get; set; }
+        public virtual string name { get; set; }
         internal bool m_destroyed;
 
         static bool isNull(Object o)
