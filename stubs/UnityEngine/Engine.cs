@@ -71,11 +71,6 @@ namespace UnityEngine
             get { return ms_touches.ToArray(); }
         }
 
-        public static int touchCount
-        {
-            get { return ms_touches.Count; }
-        }
-
         /// <summary>host: a touch at a screen point, seen during the next frame only.</summary>
         public static void addTouch(Vector2 position)
         {

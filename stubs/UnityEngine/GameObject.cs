@@ -293,10 +293,5 @@ namespace UnityEngine
         {
             m_coroutines.ForEach(c => c.m_done = true);
         }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 }

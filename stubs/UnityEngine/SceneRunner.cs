@@ -142,9 +142,7 @@ namespace UnityEngine
             }
             if (Time.timeScale > 0)
             {
-                Time.m_inFixedStep = true;
                 each("FixedUpdate");
-                Time.m_inFixedStep = false;
             }
             each("Update");
             runCoroutines();
@@ -346,7 +344,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static bool m_inFixedStep;
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get; private set; }
@@ -384,11 +381,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Console.WriteLine(message);
-        }
-
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("Warning: " + message);
         }
 
         public static void LogError(object message)
