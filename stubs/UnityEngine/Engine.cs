@@ -46,20 +46,9 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled,
-    }
-
     public struct Touch
     {
         public Vector2 position { get; set; }
-        public TouchPhase phase { get; set; }
-        public int fingerId { get; set; }
     }
 
     public static class Input
@@ -74,7 +63,7 @@ namespace UnityEngine
         /// <summary>host: a touch at a screen point, seen during the next frame only.</summary>
         public static void addTouch(Vector2 position)
         {
-            ms_touches.Add(new Touch { position = position, phase = TouchPhase.Began, fingerId = ms_touches.Count });
+            ms_touches.Add(new Touch { position = position });
         }
 
         internal static void endFrame()
@@ -85,7 +74,6 @@ namespace UnityEngine
 
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5f;
 
         /// <summary>
@@ -166,11 +154,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text, GUIStyle style = null)
         {
             ms_drawing.Add("Label: " + text);
-        }
-
-        public static bool Button(Rect position, string text)
-        {
-            return clicked("Button: " + text, text);
         }
     }
 
@@ -290,17 +273,9 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
-
         public void SetBool(string paramName, bool value)
         {
-            m_bools[paramName] = value;
             Debug.Log("Animator " + name + ": " + paramName + " = " + value);
-        }
-
-        public bool GetBool(string paramName)
-        {
-            return m_bools.TryGetValue(paramName, out bool value) && value;
         }
     }
 

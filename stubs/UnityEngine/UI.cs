@@ -24,7 +24,6 @@ namespace UnityEngine.Events
         List<UnityAction> m_calls = new List<UnityAction>();
         public void AddListener(UnityAction call) { m_calls.Add(call); }
         public void RemoveListener(UnityAction call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
         public void Invoke() { new List<UnityAction>(m_calls).ForEach(c => c()); }
     }
 
@@ -33,7 +32,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0>> m_calls = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) { m_calls.Add(call); }
         public void RemoveListener(UnityAction<T0> call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
         public void Invoke(T0 arg0) { new List<UnityAction<T0>>(m_calls).ForEach(c => c(arg0)); }
     }
 
@@ -42,7 +40,6 @@ namespace UnityEngine.Events
         List<UnityAction<T0, T1>> m_calls = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) { m_calls.Add(call); }
         public void RemoveListener(UnityAction<T0, T1> call) { m_calls.Remove(call); }
-        public void RemoveAllListeners() { m_calls.Clear(); }
         public void Invoke(T0 arg0, T1 arg1) { new List<UnityAction<T0, T1>>(m_calls).ForEach(c => c(arg0, arg1)); }
     }
 }
@@ -56,8 +53,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public Vector2 delta { get; set; }
         public GameObject pointerPress { get; set; }
     }
 
@@ -80,32 +75,8 @@ namespace UnityEngine.EventSystems
         void OnPointerUp(PointerEventData eventData);
     }
 
-    public interface IPointerExitHandler : IEventSystemHandler
-    {
-        void OnPointerExit(PointerEventData eventData);
-    }
-
-    public interface IBeginDragHandler : IEventSystemHandler
-    {
-        void OnBeginDrag(PointerEventData eventData);
-    }
-
-    public interface IDragHandler : IEventSystemHandler
-    {
-        void OnDrag(PointerEventData eventData);
-    }
-
-    public interface IEndDragHandler : IEventSystemHandler
-    {
-        void OnEndDrag(PointerEventData eventData);
-    }
-
     public class UIBehaviour : MonoBehaviour
     {
-        protected virtual void Awake()
-        {
-        }
-
         protected virtual void Start()
         {
         }
@@ -120,16 +91,9 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        float m_alpha = 1f;
-
         public void SetAlpha(float alpha)
         {
-            m_alpha = alpha;
-        }
-
-        public float GetAlpha()
-        {
-            return m_alpha;
+            Debug.Log("CanvasRenderer " + name + ": alpha " + alpha);
         }
     }
 }
