@@ -43,6 +43,7 @@ public class AdMobAndroidAd : AdInterface {
     public void showInterstitial() {
         if (interstitial != null && interstitial.IsLoaded()) {
             interstitial.Show();
+            requesstInterstitial();
         }
     }
 

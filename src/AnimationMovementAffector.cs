@@ -38,6 +38,7 @@ public class AnimationMovementAffector : MovementAffector
         m_animationState.speed = 1;
         m_animationState.enabled = true;
         m_animation.Sample();
+        moveHelperPositionLast = m_moveHelper.transform.position;
         m_animationState.enabled = false;
     }
 

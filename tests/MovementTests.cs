@@ -185,4 +185,18 @@ public class MovementTests
         m.update(0.02f);
         Assert.True(m.getPosition().y > 1);
     }
+
+    [Fact]
+    public void ASecondClipMoveOnTheSameControllerFollowsItsOwnOffsets()
+    {
+        floorAndWall();
+        MovementControllor m = controller(new Vector3(-3, 1));
+        m.moveRefCertainAnimation(clip("Hop", "{\"time\":0,\"position\":[0,0,0]},{\"time\":0.5,\"position\":[1,2,0]},{\"time\":1,\"position\":[2,0.5,0]}"));
+        updates(m, 50);
+        SceneRunner.runFrame();
+        m.moveRefCertainAnimation(clip("Shove", "{\"time\":0,\"position\":[0,0,0]},{\"time\":1,\"position\":[-1,0,0]}"));
+        m.update(0.02f);
+        near(new Vector3(-1, 0), m.getSpeed());
+        near(new Vector3(-1.02f, 1.5f), m.getPosition());
+    }
 }
