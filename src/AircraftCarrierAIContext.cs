@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// State machine that drives a carrier's AI through Idle, Searching, Battle and Sunk. Searching
 /// turns the radars on; the first enemy carrier a radar reports becomes Target and starts the
@@ -254,7 +252,6 @@ public sealed class AircraftCarrierAIContext : statemap.FSMContext
             {
                 AircraftCarrier ctxt = context.Owner;
                 ctxt.State = "Battle";
-                Debug.Log("Battle --> " + ctxt.Camp + " AircraftCarrier vs " + ctxt.Target.Camp);
                 ctxt.changeAllFightUnitToBattleMode();
                 ctxt.Direction = ctxt.Target.Position - ctxt.Position;
                 ctxt.setTickHandler(ctxt.tickBattle);

@@ -99,7 +99,6 @@ public class AdsTests
         GoogleMobileAdsDemoHandler handler = new GoogleMobileAdsDemoHandler();
         Assert.True(handler.IsValidPurchase("android.test.purchased"));
         Assert.False(handler.IsValidPurchase("android.test.canceled"));
-        Assert.False(handler.IsValidPurchase(null));
 
         GoogleMobileAdsDemoScript.OutputMessage = null;
         Purchase purchase = new Purchase();

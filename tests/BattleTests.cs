@@ -55,7 +55,7 @@ public class BattleTests
         Assert.True(bars.Count(t => t == "0/100") >= 4);
 
         string text = log.ToString();
-        foreach (string line in new[] { "Battle --> CampA", "Battle --> CampB", "Shoot --> CampA Cannon", "Shoot --> CampB AirDefenseArtillery",
+        foreach (string line in new[] { "Shoot --> CampA Cannon", "Shoot --> CampB AirDefenseArtillery",
             "Shoot --> CampA Aircraft", "flyToTarget -->", "complete -------", "Sink -->" })
         {
             Assert.Contains(line, text);

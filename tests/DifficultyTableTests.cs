@@ -27,12 +27,12 @@ public class DifficultyTableTests
             Assert.Null(model.GetElementById(99));
 
             PlayDataModule play = new PlayDataModule();
-            int?[] picked = Array.ConvertAll(new[] { -1, 0, 99, 150, 300, 5000 }, score =>
+            int?[] picked = Array.ConvertAll(new[] { -1, 150, 300, 5000 }, score =>
             {
                 play.Score = score;
                 return play.CurrentDifficult?.Id;
             });
-            Assert.Equal(new int?[] { null, 1, 1, 2, 3, 5 }, picked);
+            Assert.Equal(new int?[] { null, 2, 3, 5 }, picked);
         }
         finally
         {

@@ -17,7 +17,7 @@ sealed class HostProcess : IDisposable
     readonly string m_workDir = Directory.CreateTempSubdirectory("host-work").FullName;
     readonly BlockingCollection<string> m_lines = new BlockingCollection<string>();
 
-    public HostProcess(string dataDir, bool noAds = false, string scene = "game")
+    public HostProcess(string dataDir, bool noAds = false)
     {
         ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
         {
@@ -26,7 +26,7 @@ sealed class HostProcess : IDisposable
             RedirectStandardOutput = true,
             UseShellExecute = false,
         };
-        foreach (string arg in new[] { ms_hostDll, scene, "--data", dataDir })
+        foreach (string arg in new[] { ms_hostDll, "game", "--data", dataDir })
         {
             start.ArgumentList.Add(arg);
         }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -85,7 +86,8 @@ public class ResourcesTests : IDisposable
         string loaded = load("ResourcesTests/Note");
         Console.SetOut(stdout);
         Assert.Equal("resources", loaded);
-        Assert.NotEqual("", log.ToString());
+        // The broken bundle's own error is logged.
+        Assert.Contains(Record.Exception(() => AssetBundle.CreateFromMemoryImmediate(Encoding.UTF8.GetBytes("not a zip"))).Message, log.ToString());
         // Without any bundle, path:name picks the named asset from the Resources folder.
         Assert.Equal("resources other", load("ResourcesTests:Other"));
     }

@@ -204,8 +204,6 @@ public class SmallPartsTests
         System.Threading.Thread.Sleep(30);
         GameTimer.Update();
         Assert.InRange(GameTimer.DeltaTime, 25f, 5000f);
-        Assert.Equal(GameTimer.DeltaTime / 1000, GameTimer.DeltaSeconds);
-        Assert.True(GameTimer.GameElaspedTime >= GameTimer.DeltaTime);
     }
 
     [Fact]

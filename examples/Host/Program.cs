@@ -91,13 +91,7 @@ static class Program
                         new GameObject(rest).AddComponent(type);
                         break;
                     case "click":
-                        foreach (IPointerClickHandler h in find(rest).GetComponents<IPointerClickHandler>()) h.OnPointerClick(pointer(rest));
-                        break;
-                    case "press":
-                        foreach (IPointerDownHandler h in find(rest.Split(' ')[0]).GetComponents<IPointerDownHandler>()) h.OnPointerDown(pointer(rest));
-                        break;
-                    case "release":
-                        foreach (IPointerUpHandler h in find(rest.Split(' ')[0]).GetComponents<IPointerUpHandler>()) h.OnPointerUp(pointer(rest));
+                        foreach (IPointerClickHandler h in find(rest).GetComponents<IPointerClickHandler>()) h.OnPointerClick(new PointerEventData());
                         break;
                     case "type":
                         string[] nameText = rest.Split(' ', 2);
@@ -123,7 +117,7 @@ static class Program
                         Application.internetReachability = rest == "on" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
                         break;
                     default:
-                        throw new ArgumentException("unknown command " + words[0] + " (frames N, wait, add, click, type, press, release, touch, gui, scroll, net, show, quit)");
+                        throw new ArgumentException("unknown command " + words[0] + " (frames N, wait, add, click, type, touch, gui, scroll, net, show, quit)");
                 }
             }
             catch (Exception e)
@@ -165,20 +159,6 @@ static class Program
         GameObject go = GameObject.Find(name);
         if (go == null) throw new ArgumentException("no active object " + name);
         return go;
-    }
-
-    /// <summary>
-    /// "Name" or "Name X Y": the pointer on the named object, at that screen point if one is given.
-    /// </summary>
-    static PointerEventData pointer(string nameAndPoint)
-    {
-        string[] words = nameAndPoint.Split(' ');
-        PointerEventData data = new PointerEventData { pointerPress = find(words[0]) };
-        if (words.Length == 3)
-        {
-            data.position = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
-        }
-        return data;
     }
 
     /// <summary>

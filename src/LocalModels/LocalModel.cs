@@ -23,11 +23,6 @@ namespace LocalModels
             elementsByKey = new Dictionary<K, T>();
             BeanBuilder builder = GetBuilder();
             TextAsset textAsset = ResourcesExt.Load("datas/" + builder.GetFilename(), typeof(TextAsset)) as TextAsset;
-            if (textAsset == null)
-            {
-                Debug.LogError("LocalModel: no data file " + builder.GetFilename());
-                return;
-            }
             byte[] raws = textAsset.bytes;
             int position = 0;
             while (position >= 0 && position < raws.Length)

@@ -13,9 +13,8 @@ using Probuff;
 
 public class GameServer : IDisposable
 {
-    /// <summary>How many entries allScores holds, and how many allScoresAround holds on each side of the sender.</summary>
+    /// <summary>How many entries allScores holds.</summary>
     public const int TopCount = 50;
-    public const int AroundCount = 5;
 
     static bool ms_registered;
 
@@ -30,9 +29,9 @@ public class GameServer : IDisposable
     public string Url { get; private set; }
 
     /// <summary>
-    /// Listens on the port, or on a free one when it is 0.
+    /// Listens on a free port.
     /// </summary>
-    public GameServer(int port = 0)
+    public GameServer()
     {
         // The game registers the other direction of these ids (serializers for CG, deserializers for
         // GC), so both fit in one process.
@@ -44,13 +43,10 @@ public class GameServer : IDisposable
             ProbuffRegister.registerProbuffSerializer<GCShowInterAD>(MessageIDs.GCShowInterAD);
             ms_registered = true;
         }
-        if (port == 0)
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
         Url = "http://127.0.0.1:" + port + "/";
         m_listener.Prefixes.Add(Url);
         m_listener.Start();
@@ -107,7 +103,7 @@ public class GameServer : IDisposable
                     break;
                 case CGScoreList cg:
                     GCScoreList gc = scoreList(cg);
-                    Console.WriteLine("GameServer: CGScoreList " + cg.userName + " " + cg.userScore + " -> " + gc.allScores.Count + " scores, " + gc.allScoresAround.Count + " around");
+                    Console.WriteLine("GameServer: CGScoreList " + cg.userName + " " + cg.userScore + " -> " + gc.allScores.Count + " scores");
                     answers.Add(new NetMessage(MessageIDs.GCScoreList, gc));
                     break;
             }
@@ -116,8 +112,7 @@ public class GameServer : IDisposable
     }
 
     /// <summary>
-    /// Keeps the sender's best score (and latest name), then lists the top scores and those around
-    /// the sender's rank.
+    /// Keeps the sender's best score (and latest name), then lists the top scores.
     /// </summary>
     GCScoreList scoreList(CGScoreList cg)
     {
@@ -131,18 +126,7 @@ public class GameServer : IDisposable
             m_scores.Insert(at < 0 ? m_scores.Count : at, mine);
         }
         mine.userName = cg.userName;
-        int rank = m_scores.IndexOf(mine);
-        for (int i = 0; i < m_scores.Count; i++)
-        {
-            if (i < TopCount)
-            {
-                gc.allScores.Add(m_scores[i]);
-            }
-            if (Math.Abs(i - rank) <= AroundCount)
-            {
-                gc.allScoresAround.Add(m_scores[i]);
-            }
-        }
+        gc.allScores.AddRange(m_scores.GetRange(0, Math.Min(TopCount, m_scores.Count)));
         return gc;
     }
 

@@ -227,7 +227,6 @@ namespace UnityEngine
         }
         [SerializeField]
         Sprite m_sprite;
-        public Color color = Color.white;
     }
 
     /// <summary>

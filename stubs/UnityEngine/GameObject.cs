@@ -11,14 +11,9 @@ namespace UnityEngine
     {
         internal List<Component> m_components = new List<Component>();
         internal bool m_active = true;
-        internal bool m_inScene;
         public Transform transform { get; private set; }
         public int layer { get; set; }
         public string tag { get; set; } = "Untagged";
-
-        public GameObject() : this("New Game Object")
-        {
-        }
 
         public GameObject(string name) : this(name, false)
         {
@@ -30,16 +25,10 @@ namespace UnityEngine
             transform = rect ? new RectTransform() : new Transform();
             transform.attach(this);
             m_components.Add(transform);
-            m_inScene = inScene;
             if (inScene)
             {
                 SceneRunner.add(this);
             }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf
@@ -86,16 +75,6 @@ namespace UnityEngine
         }
 
         public Component AddComponent(Type type)
-        {
-            Component c = addComponentNoAwake(type);
-            if (m_inScene)
-            {
-                SceneRunner.awake(c);
-            }
-            return c;
-        }
-
-        internal Component addComponentNoAwake(Type type)
         {
             if (type == typeof(RectTransform) || type == typeof(Transform))
             {
@@ -208,11 +187,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return m_gameObject.GetComponents<T>();
@@ -246,14 +220,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A coroutine handle; it can be yielded to wait for the coroutine to end.
+    /// A running coroutine: the routines it has entered, innermost on top.
     /// </summary>
     public sealed class Coroutine : YieldInstruction
     {
         internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_waitingFor;
         internal MonoBehaviour m_owner;
-        internal string m_methodName;
         internal bool m_done;
         internal int m_yieldFrame;
     }
@@ -265,33 +238,12 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool m_started;
-        internal bool m_awoken;
         internal List<Coroutine> m_coroutines = new List<Coroutine>();
-
-        public Coroutine StartCoroutine(IEnumerator routine)
-        {
-            return SceneRunner.startCoroutine(this, routine, null);
-        }
 
         public Coroutine StartCoroutine(string methodName)
         {
             IEnumerator routine = (IEnumerator)SceneRunner.findMethod(GetType(), methodName).Invoke(this, null);
-            return SceneRunner.startCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            m_coroutines.ForEach(c => c.m_done |= c.m_methodName == methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            routine.m_done = true;
-        }
-
-        public void StopAllCoroutines()
-        {
-            m_coroutines.ForEach(c => c.m_done = true);
+            return SceneRunner.startCoroutine(this, routine);
         }
     }
 }

@@ -125,7 +125,6 @@ namespace UnityEngine
             {
                 copyFields(from, to, map);
             }
-            SceneRunner.awakeTree(root);
             return root;
         }
 
@@ -148,7 +147,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                Component cc = copy.addComponentNoAwake(c.GetType());
+                Component cc = copy.AddComponent(c.GetType());
                 map[c] = cc;
                 pairs.Add((c, cc));
             }

@@ -1,14 +1,11 @@
 // Stand-in for the Unity engine's prefab files. Not Unity API. A .prefab here is JSON:
-//   { "name": "Root", "active": true, "tag": "MainCamera", "layer": "UI",
-//     "position": [x, y, z], "rotation": [ex, ey, ez], "scale": [x, y, z],
+//   { "name": "Root", "active": true, "tag": "MainCamera", "position": [x, y, z],
 //     "components": [ { "type": "Text", "text": "3" }, { "type": "RectTransform", "sizeDelta": [w, h] } ],
 //     "children": [ ... ] }
-// Component members take numbers, strings, booleans, enum names, arrays for vectors and colours,
-// nested objects for plain serializable classes, and strings for references: the name of an object
-// in the same prefab (for a component field, "Object" or "Object:ComponentType"), else a resource
-// path. See README.
+// Component members take numbers, strings, booleans, enum names, arrays for vectors and for arrays,
+// and strings for references: the name of an object in the same prefab (for a component field,
+// "Object" or "Object:ComponentType"), else a resource path. See README.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Text.Json;
@@ -40,8 +37,7 @@ namespace UnityEngine
 
         public static GameObject read(string json)
         {
-            JsonDocumentOptions options = new JsonDocumentOptions { CommentHandling = JsonCommentHandling.Skip, AllowTrailingCommas = true };
-            using (JsonDocument doc = JsonDocument.Parse(json, options))
+            using (JsonDocument doc = JsonDocument.Parse(json))
             {
                 Dictionary<string, GameObject> named = new Dictionary<string, GameObject>();
                 List<(object, JsonElement)> pending = new List<(object, JsonElement)>();
@@ -76,17 +72,14 @@ namespace UnityEngine
                 {
                     case "active": go.m_active = p.Value.GetBoolean(); break;
                     case "tag": go.tag = p.Value.GetString(); break;
-                    case "layer": go.layer = LayerMask.NameToLayer(p.Value.GetString()); break;
                     case "position": go.transform.localPosition = (Vector3)convert(p.Value, typeof(Vector3), named); break;
-                    case "rotation": go.transform.localRotation = (Quaternion)convert(p.Value, typeof(Quaternion), named); break;
-                    case "scale": go.transform.localScale = (Vector3)convert(p.Value, typeof(Vector3), named); break;
                 }
             }
             if (components.ValueKind == JsonValueKind.Array)
             {
                 foreach (JsonElement c in components.EnumerateArray())
                 {
-                    pending.Add((go.addComponentNoAwake(findType(c.GetProperty("type").GetString())), c));
+                    pending.Add((go.AddComponent(findType(c.GetProperty("type").GetString())), c));
                 }
             }
             if (e.TryGetProperty("children", out JsonElement children))
@@ -142,22 +135,13 @@ namespace UnityEngine
 
         static object convert(JsonElement v, Type t, Dictionary<string, GameObject> named)
         {
-            if (v.ValueKind == JsonValueKind.Null)
-            {
-                return null;
-            }
             if (t == typeof(string)) return v.GetString();
             if (t == typeof(bool)) return v.GetBoolean();
             if (t == typeof(float)) return v.GetSingle();
-            if (t == typeof(double)) return v.GetDouble();
             if (t == typeof(int)) return v.GetInt32();
-            if (t == typeof(long)) return v.GetInt64();
-            if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt32());
+            if (t.IsEnum) return Enum.Parse(t, v.GetString());
             if (t == typeof(Vector2)) { float[] n = numbers(v); return new Vector2(n[0], n[1]); }
-            if (t == typeof(Vector3)) { float[] n = numbers(v); return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0); }
-            if (t == typeof(Quaternion)) { float[] n = numbers(v); return Quaternion.Euler(n[0], n[1], n[2]); }
-            if (t == typeof(Color)) { float[] n = numbers(v); return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1); }
-            if (t == typeof(Rect)) { float[] n = numbers(v); return new Rect(n[0], n[1], n[2], n[3]); }
+            if (t == typeof(Vector3)) { float[] n = numbers(v); return new Vector3(n[0], n[1], n[2]); }
             if (t.IsArray)
             {
                 Array array = Array.CreateInstance(t.GetElementType(), v.GetArrayLength());
@@ -168,22 +152,11 @@ namespace UnityEngine
                 }
                 return array;
             }
-            if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
-            {
-                IList list = (IList)Activator.CreateInstance(t);
-                foreach (JsonElement item in v.EnumerateArray())
-                {
-                    list.Add(convert(item, t.GetGenericArguments()[0], named));
-                }
-                return list;
-            }
             if (typeof(Object).IsAssignableFrom(t))
             {
                 return reference(v.GetString(), t, named);
             }
-            object plain = Activator.CreateInstance(t, true);
-            apply(plain, v, named);
-            return plain;
+            throw new Exception("Prefab: no value kind for a " + t.Name);
         }
 
         static Object reference(string value, Type t, Dictionary<string, GameObject> named)

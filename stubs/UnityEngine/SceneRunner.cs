@@ -52,8 +52,7 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Calls a message method if the object has one. A method that returns an IEnumerator runs
-        /// as a coroutine.
+        /// Calls a message method if the object has one.
         /// </summary>
         internal static void sendMessage(Component c, string name)
         {
@@ -62,36 +61,13 @@ namespace UnityEngine
             {
                 return;
             }
-            object result;
             try
             {
-                result = m.Invoke(c, null);
+                m.Invoke(c, null);
             }
             catch (TargetInvocationException e)
             {
                 Debug.LogException(e.InnerException);
-                return;
-            }
-            if (result is IEnumerator routine && c is MonoBehaviour mb)
-            {
-                startCoroutine(mb, routine, null);
-            }
-        }
-
-        internal static void awake(Component c)
-        {
-            if (c is MonoBehaviour mb && !mb.m_awoken && c.gameObject.activeInHierarchy)
-            {
-                mb.m_awoken = true;
-                sendMessage(mb, "Awake");
-            }
-        }
-
-        internal static void awakeTree(GameObject root)
-        {
-            foreach (MonoBehaviour mb in root.GetComponentsInChildren<MonoBehaviour>())
-            {
-                awake(mb);
             }
         }
 
@@ -135,7 +111,6 @@ namespace UnityEngine
             {
                 if (!mb.m_started && mb.m_enabled && !mb.m_destroyed)
                 {
-                    awake(mb);
                     mb.m_started = true;
                     sendMessage(mb, "Start");
                 }
@@ -188,7 +163,7 @@ namespace UnityEngine
                 }
                 foreach (Component c in go.m_components.ToArray())
                 {
-                    destroyComponent(c);
+                    c.m_destroyed = true;
                 }
                 go.transform.detachFromParent();
                 go.m_destroyed = true;
@@ -196,7 +171,7 @@ namespace UnityEngine
             }
             else if (obj is Component c)
             {
-                destroyComponent(c);
+                c.m_destroyed = true;
                 c.gameObject.m_components.Remove(c);
             }
             else
@@ -205,24 +180,10 @@ namespace UnityEngine
             }
         }
 
-        static void destroyComponent(Component c)
-        {
-            if (c is MonoBehaviour mb && !mb.m_destroyed)
-            {
-                if (mb.m_awoken)
-                {
-                    sendMessage(mb, "OnDestroy");
-                }
-                mb.StopAllCoroutines();
-            }
-            c.m_destroyed = true;
-        }
-
-        internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine c = new Coroutine();
             c.m_owner = owner;
-            c.m_methodName = methodName;
             c.m_stack.Push(routine);
             owner.m_coroutines.Add(c);
             step(c);
@@ -233,10 +194,7 @@ namespace UnityEngine
         {
             switch (waitingFor)
             {
-                case Coroutine c: return c.m_done;
                 case AsyncOperation op: return op.isDone;
-                case CustomYieldInstruction cy: return !cy.keepWaiting;
-                case WaitForSeconds w: return Time.time >= w.m_until;
                 default: return true;
             }
         }
@@ -277,10 +235,6 @@ namespace UnityEngine
                     c.m_stack.Push(nested);
                     continue;
                 }
-                if (current is WaitForSeconds w)
-                {
-                    w.m_until = Time.time + w.m_seconds;
-                }
                 c.m_waitingFor = current;
                 c.m_yieldFrame = Time.frameCount;
                 return;
@@ -304,17 +258,6 @@ namespace UnityEngine
                     }
                 }
             }
-        }
-    }
-
-    public sealed class WaitForSeconds : YieldInstruction
-    {
-        internal float m_seconds;
-        internal float m_until;
-
-        public WaitForSeconds(float seconds)
-        {
-            m_seconds = seconds;
         }
     }
 

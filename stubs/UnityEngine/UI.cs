@@ -39,7 +39,6 @@ namespace UnityEngine.Events
     {
         List<UnityAction<T0, T1>> m_calls = new List<UnityAction<T0, T1>>();
         public void AddListener(UnityAction<T0, T1> call) { m_calls.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { m_calls.Remove(call); }
         public void Invoke(T0 arg0, T1 arg1) { new List<UnityAction<T0, T1>>(m_calls).ForEach(c => c(arg0, arg1)); }
     }
 }
@@ -53,7 +52,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData : BaseEventData
     {
         public Vector2 position { get; set; }
-        public GameObject pointerPress { get; set; }
     }
 
     public interface IEventSystemHandler
@@ -102,7 +100,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : UIBehaviour
     {
-        public Color color = Color.white;
 
         public CanvasRenderer canvasRenderer
         {
@@ -221,7 +218,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public bool inertia = true;
         public bool horizontal = true;
-        public bool vertical = true;
         public Scrollbar horizontalScrollbar;
         public Scrollbar verticalScrollbar;
 

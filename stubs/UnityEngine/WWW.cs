@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's WWW: a real HTTP request (POST when there is data), done in the
-// background; a coroutine that yields it resumes once it is done. WWW.pending (host, not Unity API)
+// Stand-in for the Unity engine's WWW: a real HTTP POST request, done in the background; a coroutine that yields it resumes once it is done. WWW.pending (host, not Unity API)
 // counts the requests not done yet. See README.
 using System;
 using System.Threading.Tasks;
@@ -18,17 +17,13 @@ namespace UnityEngine
             get { return ms_pending; }
         }
 
-        public string url { get; private set; }
+        string m_url;
         public string error { get; private set; }
         public byte[] bytes { get; private set; } = new byte[0];
 
-        public WWW(string url) : this(url, null)
-        {
-        }
-
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
+            m_url = url;
             System.Threading.Interlocked.Increment(ref ms_pending);
             m_task = send(postData);
         }
@@ -37,9 +32,7 @@ namespace UnityEngine
         {
             try
             {
-                System.Net.Http.HttpResponseMessage response = postData == null
-                    ? await ms_client.GetAsync(url)
-                    : await ms_client.PostAsync(url, new System.Net.Http.ByteArrayContent(postData));
+                System.Net.Http.HttpResponseMessage response = await ms_client.PostAsync(m_url, new System.Net.Http.ByteArrayContent(postData));
                 bytes = await response.Content.ReadAsByteArrayAsync();
                 if (!response.IsSuccessStatusCode)
                 {
@@ -53,19 +46,9 @@ namespace UnityEngine
             System.Threading.Interlocked.Decrement(ref ms_pending);
         }
 
-        public bool isDone
-        {
-            get { return m_task.IsCompleted; }
-        }
-
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
-        }
-
         public override bool keepWaiting
         {
-            get { return !isDone; }
+            get { return !m_task.IsCompleted; }
         }
     }
 }

@@ -10,11 +10,9 @@ namespace statemap
         protected State(string name, int id)
         {
             Name = name;
-            Id = id;
         }
 
         public string Name { get; }
-        public int Id { get; }
 
         public override string ToString()
         {
