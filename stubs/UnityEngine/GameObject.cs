@@ -227,7 +227,6 @@ namespace UnityEngine
         internal Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
         internal object m_waitingFor;
         internal MonoBehaviour m_owner;
-        internal bool m_done;
         internal int m_yieldFrame;
     }
 

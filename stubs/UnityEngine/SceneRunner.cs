@@ -205,7 +205,7 @@ namespace UnityEngine
         static void step(Coroutine c)
         {
             c.m_waitingFor = null;
-            while (!c.m_done)
+            while (c.m_stack.Count > 0)
             {
                 IEnumerator top = c.m_stack.Peek();
                 bool more;
@@ -215,18 +215,14 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
+                    // A fault ends the whole coroutine.
                     Debug.LogException(e);
-                    more = false;
                     c.m_stack.Clear();
-                    c.m_stack.Push(top);
+                    continue;
                 }
                 if (!more)
                 {
                     c.m_stack.Pop();
-                    if (c.m_stack.Count == 0)
-                    {
-                        c.m_done = true;
-                    }
                     continue;
                 }
                 object current = top.Current;
@@ -248,11 +244,7 @@ namespace UnityEngine
             {
                 foreach (Coroutine c in mb.m_coroutines.ToArray())
                 {
-                    if (c.m_done)
-                    {
-                        mb.m_coroutines.Remove(c);
-                    }
-                    else if (c.m_yieldFrame < Time.frameCount && ready(c.m_waitingFor))
+                    if (c.m_yieldFrame < Time.frameCount && ready(c.m_waitingFor))
                     {
                         step(c);
                     }
