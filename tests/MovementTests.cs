@@ -56,6 +56,12 @@ public class MovementTests
         return "MovementTests/" + name;
     }
 
+    // From where it starts: up 2 at half time, and 2 across and 0.5 up at the end (1 s).
+    static string hop()
+    {
+        return clip("Hop", "{\"time\":0,\"position\":[0,0,0]},{\"time\":0.5,\"position\":[1,2,0]},{\"time\":1,\"position\":[2,0.5,0]}");
+    }
+
     static Sprite[] sprites(string name, int count)
     {
         return Enumerable.Range(0, count).Select(i => new Sprite { name = name + i }).ToArray();
@@ -165,7 +171,7 @@ public class MovementTests
     {
         floorAndWall();
         MovementControllor m = controller(new Vector3(-3, 1));
-        m.moveRefCertainAnimation(clip("Hop", "{\"time\":0,\"position\":[0,0,0]},{\"time\":0.5,\"position\":[1,2,0]},{\"time\":1,\"position\":[2,0.5,0]}"));
+        m.moveRefCertainAnimation(hop());
         updates(m, 25);
         near(new Vector3(-2, 3), m.getPosition());
         Assert.Single(GameObject.FindObjectsOfType<Animation>());
@@ -191,7 +197,7 @@ public class MovementTests
     {
         floorAndWall();
         MovementControllor m = controller(new Vector3(-3, 1));
-        m.moveRefCertainAnimation(clip("Hop", "{\"time\":0,\"position\":[0,0,0]},{\"time\":0.5,\"position\":[1,2,0]},{\"time\":1,\"position\":[2,0.5,0]}"));
+        m.moveRefCertainAnimation(hop());
         updates(m, 50);
         SceneRunner.runFrame();
         m.moveRefCertainAnimation(clip("Shove", "{\"time\":0,\"position\":[0,0,0]},{\"time\":1,\"position\":[-1,0,0]}"));
