@@ -17,11 +17,9 @@ public class DataModuleManager : RegisterAble<string, DataModule>
         dataModule.subscribeEvents(Singleton<EventSystem>.getSingleton());
     }
 
-    /// <summary>
-    /// Does not unsubscribe the module from events; only unregisterAll does that.
-    /// </summary>
     public void unregisterDataModule(DataModule dataModule)
     {
+        Singleton<EventSystem>.getSingleton().unregisterByEventObserver(dataModule);
         unregister(dataModule.getName());
     }
 

@@ -31,5 +31,5 @@ public class FightTags
     /// <summary>
     /// 所有定义。
     /// </summary>
-    public static readonly int All = Aircraft | Radar | Cannon | AirDefenseArtillery;
+    public static readonly int All = Aircraft | AircraftCarrier | Radar | Cannon | AirDefenseArtillery;
 }

@@ -50,16 +50,20 @@ public class HttpClient : MonoBehaviour
         WWW www = new WWW(GameConfig.WebServerUrl, allMessageBytesStream.ToArray());
         yield return www;
 
-        if (!string.IsNullOrEmpty(www.error)) {
-            Debug.LogError(www.error);
-        } else {
-            List<ClientServerCommon.NetMessage> allNetMessages = ClientServerCommon.NetTools.deserializeNetMessagesFromBytes(www.bytes);
-            foreach (ClientServerCommon.NetMessage netMessage in allNetMessages)
-            {
-                // Each reply message is sent on by its message id, which serves as the event id.
-                Singleton<EventSystem>.getSingleton().dispatchEvent(new EventObject(netMessage.MessageId, netMessage.ProbuffObject));
+        try {
+            if (!string.IsNullOrEmpty(www.error)) {
+                Debug.LogError(www.error);
+            } else {
+                List<ClientServerCommon.NetMessage> allNetMessages = ClientServerCommon.NetTools.deserializeNetMessagesFromBytes(www.bytes);
+                foreach (ClientServerCommon.NetMessage netMessage in allNetMessages)
+                {
+                    // Each reply message is sent on by its message id, which serves as the event id.
+                    Singleton<EventSystem>.getSingleton().dispatchEvent(new EventObject(netMessage.MessageId, netMessage.ProbuffObject));
+                }
             }
+        } finally {
+            // Also when a listener throws, so the next batch can still go out.
+            m_sending = false;
         }
-        m_sending = false;
     }
 }

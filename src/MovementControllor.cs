@@ -395,7 +395,7 @@ public class MovementControllor : RegisterAble<string, MovementAffector>
 
     public bool isStatic()
     {
-        return m_speed.x <= float.Epsilon && m_speed.y <= float.Epsilon && m_speed.z <= float.Epsilon;
+        return Mathf.Abs(m_speed.x) <= float.Epsilon && Mathf.Abs(m_speed.y) <= float.Epsilon && Mathf.Abs(m_speed.z) <= float.Epsilon;
     }
 
     public bool isUnderFloor()

@@ -41,11 +41,15 @@ public class ResourceAsyncLoader : MonoBehaviour
         {
             AssetBundleCreateRequest bundleRequest = AssetBundle.CreateFromMemory(assetBundleBytes);
             yield return bundleRequest;
-            AssetBundleRequest assetRequest = bundleRequest.assetBundle.LoadAssetAsync(ResourcesExt.resourcePathToResourceName(m_resource), m_type);
-            yield return assetRequest;
-            asset = assetRequest.asset;
-            // Unload(false) frees the bundle but keeps the loaded asset alive.
-            bundleRequest.assetBundle.Unload(false);
+            // A broken bundle gives null and goes on to the Resources load below.
+            if (bundleRequest.assetBundle != null)
+            {
+                AssetBundleRequest assetRequest = bundleRequest.assetBundle.LoadAssetAsync(ResourcesExt.resourcePathToResourceName(m_resource), m_type);
+                yield return assetRequest;
+                asset = assetRequest.asset;
+                // Unload(false) frees the bundle but keeps the loaded asset alive.
+                bundleRequest.assetBundle.Unload(false);
+            }
         }
         else
         {
@@ -56,16 +60,19 @@ public class ResourceAsyncLoader : MonoBehaviour
             {
                 AssetBundleCreateRequest bundleRequest = AssetBundle.CreateFromMemory(bytesAsset.bytes);
                 yield return bundleRequest;
-                AssetBundleRequest assetRequest = bundleRequest.assetBundle.LoadAssetAsync(ResourcesExt.resourcePathToResourceName(m_resource), m_type);
-                yield return assetRequest;
-                asset = assetRequest.asset;
-                bundleRequest.assetBundle.Unload(false);
+                if (bundleRequest.assetBundle != null)
+                {
+                    AssetBundleRequest assetRequest = bundleRequest.assetBundle.LoadAssetAsync(ResourcesExt.resourcePathToResourceName(m_resource), m_type);
+                    yield return assetRequest;
+                    asset = assetRequest.asset;
+                    bundleRequest.assetBundle.Unload(false);
+                }
             }
             // Runs even when the load gave null.
             Resources.UnloadAsset(bytesAsset);
         }
 
-        // Reached when neither bundle exists or the bundle lacks the named asset.
+        // Reached when neither bundle exists, the bundle is broken or it lacks the named asset.
         if (asset == null)
         {
             ResourceRequest resourceRequest = Resources.LoadAsync(m_resource, m_type);

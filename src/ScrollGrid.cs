@@ -197,7 +197,12 @@ public class ScrollGrid : MonoBehaviour {
             }
         }
 
-        StartCoroutine("resumeInertia");
+        // Only on the Update after a position was set, as ScrollList does, so an inertia turned
+        // off in the scroll rect's own settings stays off.
+        if (m_hasSetScrollContentPosition) {
+            StartCoroutine("resumeInertia");
+            m_hasSetScrollContentPosition = false;
+        }
 
     }
 
@@ -270,7 +275,7 @@ public class ScrollGrid : MonoBehaviour {
                 m_allListItems.Add(item);
             }
         } else {
-            for (int i = m_allListItems.Count; i > m_allListItems.Count; --i) {
+            for (int i = m_allListItems.Count; i > itemCount; --i) {
                 //remove first item;
                 var item = m_allListItems[0];
                 item.destory();

@@ -247,7 +247,7 @@ public class ScrollList : MonoBehaviour {
                 m_allListItems.Add(item);
             }
         } else {
-            for (int i = m_allListItems.Count; i > m_allListItems.Count; --i) {
+            for (int i = m_allListItems.Count; i > itemCount; --i) {
                 //remove first item;
                 var item = m_allListItems[0];
                 item.destory();

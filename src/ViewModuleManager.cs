@@ -41,11 +41,19 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
         // Add throws if called twice; the layers are found by object name.
         m_layerRoots.Add(ViewLayer.VL_BOTTOM, GameObject.Find("BottomLayer"));
         m_layerRoots.Add(ViewLayer.VL_TOP, GameObject.Find("TopLayer"));
-
+        // The scene has no root for VL_NORMAL1, so one is made beside the top layer, just under it.
+        Transform topLayer = m_layerRoots[ViewLayer.VL_TOP].transform;
+        RectTransform normalLayer = new GameObject("NormalLayer").AddComponent<RectTransform>();
+        normalLayer.SetParent(topLayer.parent, false);
+        normalLayer.SetSiblingIndex(topLayer.GetSiblingIndex());
+        normalLayer.anchorMin = Vector2.zero;
+        normalLayer.anchorMax = Vector2.one;
+        normalLayer.sizeDelta = Vector2.zero;
+        m_layerRoots.Add(ViewLayer.VL_NORMAL1, normalLayer.gameObject);
     }
 
     /// <summary>
-    /// Views default to layer VL_NORMAL1, but only the bottom and top roots are set in setUICanvas.
+    /// Views default to layer VL_NORMAL1, between the bottom and top layers.
     /// </summary>
     public void registerViewModule(ViewModule view, ViewLayer viewLayer = ViewLayer.VL_NORMAL1)
     {
@@ -117,7 +125,13 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
 
     public void unregisterViewModule(ViewModule view)
     {
-        // The view stays in its layer list and subscribed to events.
+        // Closed while still registered, then taken off its layer list and the events.
+        closeView(view.getName());
+        foreach (List<string> viewNames in m_viewLayers.Values)
+        {
+            viewNames.Remove(view.getName());
+        }
+        Singleton<EventSystem>.getSingleton().unregisterByEventObserver(view);
         unregister(view.getName());
     }
 

@@ -108,13 +108,15 @@ public class BattleTests
         FightUnit cannon = make(FightUnitType.Cannon, FightUnitCamp.CampA, at);
         FightUnit gun = make(FightUnitType.AirDefenseArtillery, FightUnitCamp.CampA, at);
         make(FightUnitType.Radar, FightUnitCamp.CampA, at + new Vector3(1, 0, 0));
-        make(FightUnitType.AircraftCarrier, FightUnitCamp.CampB, at + new Vector3(2, 0, 0));
-        make(FightUnitType.Aircraft, FightUnitCamp.CampB, at + new Vector3(3, 0, 0)).CurrentHp = 0;
+        FightUnit carrier = make(FightUnitType.AircraftCarrier, FightUnitCamp.CampB, at + new Vector3(3, 0, 0));
+        make(FightUnitType.Aircraft, FightUnitCamp.CampB, at + new Vector3(2, 0, 0)).CurrentHp = 0;
         FightUnit radar = make(FightUnitType.Radar, FightUnitCamp.CampB, at + new Vector3(4, 0, 0));
         FightUnit aircraft = make(FightUnitType.Aircraft, FightUnitCamp.CampB, at + new Vector3(6, 0, 0));
         FightUnit farAircraft = make(FightUnitType.Aircraft, FightUnitCamp.CampB, at + new Vector3(8, 0, 0));
 
-        // Past its own radar, the enemy carrier (not in FightTags.All) and the dead aircraft.
+        // Past its own radar and the dead aircraft, to the enemy carrier (FightTags.All holds every type).
+        Assert.Same(carrier, factory.findNearestTarget<FightUnit>(cannon));
+        carrier.CurrentHp = 0;
         Assert.Same(radar, factory.findNearestTarget<FightUnit>(cannon));
         // An anti-air gun's tag holds aircraft only.
         Assert.Same(aircraft, factory.findNearestTarget<FightUnit>(gun));

@@ -141,6 +141,8 @@ public class MovementTests
             m.setSpeed(speed);
             m.update(0.02f);
             near(after, m.getSpeed());
+            // Moving left is moving too.
+            Assert.Equal(after == Vector3.zero, m.isStatic());
         }
     }
 

@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
+using System.Threading;
 using ClientServerCommon;
 using Probuff;
+using UnityEngine;
 using Xunit;
 
 public class NetToolsTests
@@ -12,6 +15,15 @@ public class NetToolsTests
         ProbuffRegister.registerProbuffDeserializer<PlayerScore>(901);
         ProbuffRegister.registerProbuffSerializer<GCShowInterAD>(902);
         ProbuffRegister.registerProbuffDeserializer<GCShowInterAD>(902);
+        // The game's side of the interstitial ids, as GameApp registers them.
+        ProbuffRegister.registerProbuffSerializer<CGShowInterAD>(MessageIDs.CGShowInterAD);
+        ProbuffRegister.registerProbuffDeserializer<GCShowInterAD>(MessageIDs.GCShowInterAD);
+    }
+
+    class ThrowingListener : EventObserver
+    {
+        public int Count;
+        public void handleEvent(EventObject eventObject) { Count++; throw new InvalidOperationException("listener"); }
     }
 
     [Fact]
@@ -35,5 +47,27 @@ public class NetToolsTests
         List<NetMessage> partial = NetTools.deserializeNetMessagesFromBytes(cut);
         Assert.Single(partial);
         Assert.Equal((short)901, partial[0].MessageId);
+    }
+
+    [Fact]
+    public void HttpClientSendsTheNextBatchAfterAListenerThrows()
+    {
+        SceneRunner.clear();
+        using GameServer server = new GameServer();
+        GameConfig.WebServerUrl = server.Url;
+        HttpClient client = new GameObject("HttpClient").AddComponent<HttpClient>();
+        ThrowingListener listener = new ThrowingListener();
+        Singleton<EventSystem>.getSingleton().subscribeEvent(MessageIDs.GCShowInterAD, listener);
+        for (int sent = 1; sent <= 2; sent++)
+        {
+            client.sendMessage(MessageIDs.CGShowInterAD, new CGShowInterAD());
+            for (int i = 0; i < 5000 && listener.Count < sent; i++)
+            {
+                SceneRunner.runFrame();
+                Thread.Sleep(1);
+            }
+        }
+        Singleton<EventSystem>.getSingleton().unregisterByEventObserver(listener);
+        Assert.Equal(2, listener.Count);
     }
 }

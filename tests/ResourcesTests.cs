@@ -71,6 +71,13 @@ public class ResourcesTests : IDisposable
         Assert.Equal("bundle Note", ((TextAsset)request.asset).text);
         Transform loader = launcher.transform.Find("AsyncLoader");
         Assert.Empty(loader.GetComponents<ResourceAsyncLoader>());
+
+        // A broken bundle on disk falls back to Resources.
+        File.WriteAllText(m_disk + "ResourcesTests/Note.bytes", "not a zip");
+        request = ResourcesExt.LoadAsync("ResourcesTests/Note", typeof(TextAsset));
+        SceneRunner.runFrames(3);
+        Assert.True(request.isDone);
+        Assert.Equal("resources", ((TextAsset)request.asset).text);
     }
 
     [Fact]

@@ -73,6 +73,17 @@ public class SmallPartsTests
         views.openView("Playing");
         Assert.False(views.isOpened("Menu"));
 
+        // Without a layer, a view goes on VL_NORMAL1, between the bottom and top layers.
+        View tip = new View("Tip");
+        views.registerViewModule(tip);
+        views.openView("Tip");
+        GameObject tipPanel = GameObject.Find("TipPanel");
+        Assert.Equal(1, tipPanel.transform.parent.GetSiblingIndex());
+        // Unregistered, it closes and leaves its layer.
+        views.unregisterViewModule(tip);
+        Assert.False(tipPanel.activeSelf);
+        Assert.Empty(views.getAllViewsOnLayer(ViewLayer.VL_NORMAL1));
+
         views.toggleView("Rank");
         Assert.False(views.isOpened("Rank"));
         views.toggleView("Rank");

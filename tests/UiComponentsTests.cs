@@ -90,6 +90,8 @@ public class UiComponentsTests
         grid.ListItemTemplate = cell;
         grid.ScrollRect = view.GetComponent<ScrollRect>();
         grid.ScrollRect.content = grid.ScrollContent = content;
+        // Off in the scroll rect's own settings: no position set by code turns it on.
+        grid.ScrollRect.inertia = false;
         grid.OnCreateListItem = (GameObject root, out object data) => { data = null; };
         grid.OnRefreshListItem = item => item.RootGameObject.name = item.Index.ToString();
         grid.ItemCount = 30;
@@ -104,5 +106,6 @@ public class UiComponentsTests
         content.localPosition += new Vector3(0, 250, 0);
         Assert.Equal(Enumerable.Range(6, 12), shown());
         Assert.Equal(new Vector3(150, -250, 0), grid.getListItemByIndex(7).RootGameObject.transform.localPosition);
+        Assert.False(grid.ScrollRect.inertia);
     }
 }

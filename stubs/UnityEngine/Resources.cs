@@ -182,9 +182,21 @@ namespace UnityEngine
             return bundle;
         }
 
+        /// <summary>
+        /// As in Unity, bytes that are no bundle log an error and leave the request's assetBundle null.
+        /// </summary>
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
         {
-            return new AssetBundleCreateRequest { assetBundle = CreateFromMemoryImmediate(binary) };
+            AssetBundleCreateRequest request = new AssetBundleCreateRequest();
+            try
+            {
+                request.assetBundle = CreateFromMemoryImmediate(binary);
+            }
+            catch (InvalidDataException e)
+            {
+                Debug.LogError(e.Message);
+            }
+            return request;
         }
 
         public Object LoadAsset(string name, Type type)

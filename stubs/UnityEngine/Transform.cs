@@ -146,6 +146,20 @@ namespace UnityEngine
             return m_children[index];
         }
 
+        public int GetSiblingIndex()
+        {
+            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
+        }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (m_parent != null)
+            {
+                m_parent.m_children.Remove(this);
+                m_parent.m_children.Insert(index, this);
+            }
+        }
+
         public Transform Find(string childName)
         {
             foreach (Transform child in m_children)
