@@ -12,14 +12,14 @@ public class HttpClientTest : HttpClient
 	protected static int ms_testId;
 	protected int testCount = 10;
 	/// <summary>
-	/// Static, so the listener for event 8 is subscribed once, however many instances start.
+	/// Static, so the GCScoreList listener is subscribed once, however many instances start.
 	/// </summary>
 	protected static bool m_init = false;
 	protected void Start()
 	{
 		if (m_init == false)
 		{
-			Singleton<EventSystem>.getSingleton().subscribeEvent(8, new HttpClientTest.ResponseListener());
+			Singleton<EventSystem>.getSingleton().subscribeEvent(MessageIDs.GCScoreList, new HttpClientTest.ResponseListener());
             m_init = true;
 		}
 	}
@@ -42,8 +42,8 @@ public class HttpClientTest : HttpClient
 					cgScoreList.userUUID = "TestNew" + randomValue;
 					cgScoreList.userScore = random.Next(1, 1000000);
 					cgScoreList.userName = "Test" + random.Next(1, 1000000);
-					// Message 7 is sent, and replies arrive as event id 8 through the listener.
-					sendMessage(7, cgScoreList);
+					// CGScoreList is sent, and replies arrive as GCScoreList events through the listener.
+					sendMessage(MessageIDs.CGScoreList, cgScoreList);
 				}
 		}
 	}
@@ -54,7 +54,7 @@ public class HttpClientTest : HttpClient
 		{
 			switch (eventObject.m_eventId)
 			{
-			case 8:
+			case MessageIDs.GCScoreList:
 				GCRegisterResult gcRegisterResult = eventObject.m_eventData as GCRegisterResult;
 				Debug.Log("ok");
 				break;

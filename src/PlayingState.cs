@@ -10,13 +10,13 @@ public class PlayingState : EventObserver, State
     public void onEnter()
     {
         Singleton<ViewModuleManager>.getSingleton().openView(ViewModules.PlayingViewModule);
-        Singleton<EventSystem>.getSingleton().subscribeEvent(32769, this);
+        Singleton<EventSystem>.getSingleton().subscribeEvent((int)GameEvents.GameOver, this);
     }
 
     public void onExit()
     {
         Singleton<ViewModuleManager>.getSingleton().closeView(ViewModules.PlayingViewModule);
-        Singleton<EventSystem>.getSingleton().unsubscribeEvent(32769, this);
+        Singleton<EventSystem>.getSingleton().unsubscribeEvent((int)GameEvents.GameOver, this);
     }
 
     public string getName()
@@ -28,8 +28,8 @@ public class PlayingState : EventObserver, State
     {
         int id = eventObject.m_eventId;
         // Ignores every other id and answers this one by dispatching a new event.
-        if (id != 32769)
+        if (id != (int)GameEvents.GameOver)
             return;
-        Singleton<EventSystem>.getSingleton().dispatchEvent(new EventObject(32771, 23));
+        Singleton<EventSystem>.getSingleton().dispatchEvent(new EventObject(EventType.FinalScore, 23));
     }
 }
