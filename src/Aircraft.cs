@@ -40,8 +40,6 @@ public class Aircraft : FightUnit , IModeSwitchAble
         Vector3 start = Position;
         Vector3 end = Target.Position;
         Debug.Log(string.Format("flyToTarget --> {0} {1}", Target.Camp, Target.name));
-         
-        float distance = Vector3.Distance(start, end);
 
         transform.position = start;
         // Three-point arc through the midpoint raised 10 units. Start (0,0,0) and end (40,0,0)
@@ -119,8 +117,6 @@ public class Aircraft : FightUnit , IModeSwitchAble
         Vector3 start = Position;
         // The home point is the carrier's root node for this PositionIndex, read once at launch.
         Vector3 end = m_parent.getWorldPositionByPositoinIndex(PositionIndex);
-
-        float distance = Vector3.Distance(start, end);
 
         transform.position = start;
         Vector3[] path = new Vector3[] { start, 0.5f * (start + end) + 10 * Vector3.up, end };

@@ -57,9 +57,6 @@ public class AnimationMovementAffector : MovementAffector
         }
 
         Vector3 currentPosition = m_parentMovementController.getPosition();
-        Bounds bounds = m_parentMovementController.getWorldBounds();
-
-        Vector3 preSpeed = currentPosition;
 
         // reset moveHelper position
         Vector3 moveHelperPosition = m_moveHelper.transform.position;

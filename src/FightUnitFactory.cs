@@ -27,31 +27,31 @@ public class FightUnitFactory : MonoBehaviour
 
 	protected Aircraft createAircraft(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("FightUnit/Aircraft"));
+		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Aircraft"));
 		return gameObject.GetComponent<Aircraft>();
 	}
 
 	protected AircraftCarrier createAircraftCarrier(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("FightUnit/AircraftCarrier"));
+		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AircraftCarrier"));
 		return gameObject.GetComponent<AircraftCarrier>();
 	}
 
 	protected AirDefenseArtillery createAirDefenseArtillery(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("FightUnit/AirDefenseArtillery"));
+		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AirDefenseArtillery"));
 		return gameObject.GetComponent<AirDefenseArtillery>();
 	}
 
 	protected Cannon createCannon(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("FightUnit/Cannon"));
+		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Cannon"));
 		return gameObject.GetComponent<Cannon>();
 	}
 
 	protected Radar createRadar(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate<GameObject>(Resources.Load<GameObject>("FightUnit/Radar"));
+		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Radar"));
 		return gameObject.GetComponent<Radar>();
 	}
 
@@ -72,14 +72,7 @@ public class FightUnitFactory : MonoBehaviour
 	public T findNearestTarget<T>(FightUnit self) where T : FightUnit
 	{
 		FightUnit result = null;
-		List<FightUnit> list = m_allFightUnits.FindAll(delegate(FightUnit p)
-		{
-			if (!p.isDestroied() && p.Camp != self.Camp && p is T && (1 << (int)p.Type & self.FightTag) != 0)
-			{
-				return true;
-			}
-			return false;
-		});
+		List<FightUnit> list = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is T && (1 << (int)p.Type & self.FightTag) != 0);
 		// FindAll returns an empty list rather than null, so no match leaves result null.
 		if (list != null)
 		{
@@ -95,7 +88,7 @@ public class FightUnitFactory : MonoBehaviour
 				}
 			}
 		}
-		return (T)(object)result;
+		return (T)result;
 	}
 
 	/// <summary>
@@ -104,7 +97,7 @@ public class FightUnitFactory : MonoBehaviour
 	public AircraftCarrier findNearestAircraftCarrierTarget(AircraftCarrier self)
 	{
 		FightUnit result = null;
-		List<FightUnit> list = m_allFightUnits.FindAll((FightUnit p) => !p.isDestroied() && p.Camp != self.Camp && p is AircraftCarrier);
+		List<FightUnit> list = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is AircraftCarrier);
 		if (list != null)
 		{
 			float num = float.MaxValue;
@@ -118,6 +111,6 @@ public class FightUnitFactory : MonoBehaviour
 				}
 			}
 		}
-		return (AircraftCarrier)(object)result;
+		return (AircraftCarrier)result;
 	}
 }

@@ -61,8 +61,7 @@ public class GameApp : StateContainer, EventObserver
 
 	private void registerAllDataModules()
 	{
-		DataModuleManager singleton = Singleton<DataModuleManager>.getSingleton();
-		singleton.registerDataModule(new PlayDataModule());
+		Singleton<DataModuleManager>.getSingleton().registerDataModule(new PlayDataModule());
 	}
 
 	private void registerAllViewModules()
@@ -163,7 +162,7 @@ public class GameApp : StateContainer, EventObserver
 			// ShowInterAd.
 			GCShowInterAD gCShowInterAD = eventObject.m_eventData as GCShowInterAD;
 			GameConfig.ShowInterAd = gCShowInterAD.isShow;
-			Debug.Log((object)("result:" + GameConfig.ShowInterAd));
+			Debug.Log("result:" + GameConfig.ShowInterAd);
 			break;
 		}
 		}

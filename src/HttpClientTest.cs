@@ -55,7 +55,6 @@ public class HttpClientTest : HttpClient
 			switch (eventObject.m_eventId)
 			{
 			case MessageIDs.GCScoreList:
-				GCRegisterResult gcRegisterResult = eventObject.m_eventData as GCRegisterResult;
 				Debug.Log("ok");
 				break;
 			}

@@ -14,8 +14,7 @@ public class PlayDataModule : EventObserver, DataModule, Module
 		get
 		{
 			List<LocalModels.Bean.Difficult_Difficult> allElements = Singleton<LocalModels.LocalModelManager>.getSingleton().GetDifficult_DifficultModelInstance().GetAllElements();
-			LocalModels.Bean.Difficult_Difficult result = allElements.FindLast((LocalModels.Bean.Difficult_Difficult p) => p.Score <= Score);
-			return result;
+			return allElements.FindLast(p => p.Score <= Score);
 		}
 	}
 
@@ -45,8 +44,7 @@ public class PlayDataModule : EventObserver, DataModule, Module
 		case EventType.ChangeYourScore:
 		{
 			// Payload must be a boxed int, or the unboxing cast throws.
-			int score = (int)eventObject.m_eventData;
-			Score = score;
+			Score = (int)eventObject.m_eventData;
 			break;
 		}
 		}

@@ -99,7 +99,6 @@ public class ScrollGrid : MonoBehaviour {
 
     void Start ()
     {
-        var listItemRectTrans = ListItemTemplate.GetComponent<RectTransform>();
         var scrollRectTrans = this.GetComponent<RectTransform>();
         // The height is read only once. The pool size comes from it, so resizing the view later
         // does not change the pool.
@@ -255,7 +254,7 @@ public class ScrollGrid : MonoBehaviour {
         ScrollContent.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
         // One extra row covers the partly visible rows at both edges. A height of 450 with
         // 100-high cells gives (5+1)*3 = 18 views.
-        m_maxItemCount = ((int)(Mathf.CeilToInt(m_scroolRectHeight / GridItemHeight)) + 1) * m_colCount;
+        m_maxItemCount = (Mathf.CeilToInt(m_scroolRectHeight / GridItemHeight) + 1) * m_colCount;
 
         resizeListItemCount(m_maxItemCount);
     }

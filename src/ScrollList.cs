@@ -90,7 +90,6 @@ public class ScrollList : MonoBehaviour {
 
     void Start ()
     {
-        var listItemRectTrans = ListItemTemplate.GetComponent<RectTransform>();
         var scrollRectTrans = this.GetComponent<RectTransform>();
         // The height is read only once. The pool size comes from it, so resizing the view later
         // does not change the pool.
@@ -228,7 +227,7 @@ public class ScrollList : MonoBehaviour {
         ScrollContent.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
         // One extra view covers partly visible rows at both edges. A height of 450 with 100-high
         // rows gives 5+1 = 6 views.
-        m_maxItemCount = (int)(Mathf.CeilToInt(m_scroolRectHeight / ListItemHeight)) + 1;
+        m_maxItemCount = Mathf.CeilToInt(m_scroolRectHeight / ListItemHeight) + 1;
 
         resizeListItemCount(m_maxItemCount);
     }

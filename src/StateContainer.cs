@@ -52,7 +52,6 @@ public class StateContainer : RegisterAble<string, State>
 
     public State getState(string stateName)
     {
-        State state = getByKey(stateName);
-        return state;
+        return getByKey(stateName);
     }
 }

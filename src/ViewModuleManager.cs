@@ -96,8 +96,7 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
         // The component is added to the canvas object, so m_UICanvas must be set first.
         T component = m_UICanvas.AddComponent<T>();
         component.enabled = true;
-        ViewModule ViewModule = component;
-        registerViewModule(ViewModule, viewLayer);
+        registerViewModule(component, viewLayer);
     }
 
     public void registerMutexGroup(List<string> mutexGroup)
