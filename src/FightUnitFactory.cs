@@ -27,32 +27,32 @@ public class FightUnitFactory : MonoBehaviour
 
 	protected Aircraft createAircraft(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Aircraft"));
-		return gameObject.GetComponent<Aircraft>();
+		GameObject unitObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Aircraft"));
+		return unitObject.GetComponent<Aircraft>();
 	}
 
 	protected AircraftCarrier createAircraftCarrier(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AircraftCarrier"));
-		return gameObject.GetComponent<AircraftCarrier>();
+		GameObject unitObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AircraftCarrier"));
+		return unitObject.GetComponent<AircraftCarrier>();
 	}
 
 	protected AirDefenseArtillery createAirDefenseArtillery(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AirDefenseArtillery"));
-		return gameObject.GetComponent<AirDefenseArtillery>();
+		GameObject unitObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/AirDefenseArtillery"));
+		return unitObject.GetComponent<AirDefenseArtillery>();
 	}
 
 	protected Cannon createCannon(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Cannon"));
-		return gameObject.GetComponent<Cannon>();
+		GameObject unitObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Cannon"));
+		return unitObject.GetComponent<Cannon>();
 	}
 
 	protected Radar createRadar(int templateId)
 	{
-		GameObject gameObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Radar"));
-		return gameObject.GetComponent<Radar>();
+		GameObject unitObject = Object.Instantiate(Resources.Load<GameObject>("FightUnit/Radar"));
+		return unitObject.GetComponent<Radar>();
 	}
 
 	public FightUnit createFightUnit(FightUnitType fightUnitType, int templateId)
@@ -72,19 +72,19 @@ public class FightUnitFactory : MonoBehaviour
 	public T findNearestTarget<T>(FightUnit self) where T : FightUnit
 	{
 		FightUnit result = null;
-		List<FightUnit> list = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is T && (1 << (int)p.Type & self.FightTag) != 0);
+		List<FightUnit> candidates = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is T && (1 << (int)p.Type & self.FightTag) != 0);
 		// FindAll returns an empty list rather than null, so no match leaves result null.
-		if (list != null)
+		if (candidates != null)
 		{
-			float num = float.MaxValue;
-			foreach (FightUnit item in list)
+			float nearestDistance = float.MaxValue;
+			foreach (FightUnit item in candidates)
 			{
-				float num2 = Vector3.Distance(item.Position, self.Position);
+				float distance = Vector3.Distance(item.Position, self.Position);
 				// The comparison is strict, so on equal distances the earlier-created unit wins.
-				if (num2 < num)
+				if (distance < nearestDistance)
 				{
 					result = item;
-					num = num2;
+					nearestDistance = distance;
 				}
 			}
 		}
@@ -97,17 +97,17 @@ public class FightUnitFactory : MonoBehaviour
 	public AircraftCarrier findNearestAircraftCarrierTarget(AircraftCarrier self)
 	{
 		FightUnit result = null;
-		List<FightUnit> list = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is AircraftCarrier);
-		if (list != null)
+		List<FightUnit> candidates = m_allFightUnits.FindAll(p => !p.isDestroied() && p.Camp != self.Camp && p is AircraftCarrier);
+		if (candidates != null)
 		{
-			float num = float.MaxValue;
-			foreach (FightUnit item in list)
+			float nearestDistance = float.MaxValue;
+			foreach (FightUnit item in candidates)
 			{
-				float num2 = Vector3.Distance(item.Position, self.Position);
-				if (num2 < num)
+				float distance = Vector3.Distance(item.Position, self.Position);
+				if (distance < nearestDistance)
 				{
 					result = item;
-					num = num2;
+					nearestDistance = distance;
 				}
 			}
 		}

@@ -66,12 +66,12 @@ public class GameApp : StateContainer, EventObserver
 
 	private void registerAllViewModules()
 	{
-		ViewModuleManager singleton = Singleton<ViewModuleManager>.getSingleton();
-		singleton.registerViewModule<MenuViewModule>(ViewLayer.VL_BOTTOM);
-		singleton.registerViewModule<PlayingViewModule>(ViewLayer.VL_BOTTOM);
-		singleton.registerViewModule<RankViewModule>(ViewLayer.VL_TOP);
-		singleton.registerViewModule<InputNameViewModule>(ViewLayer.VL_TOP);
-		singleton.registerViewModule<ResultViewModule>(ViewLayer.VL_TOP);
+		ViewModuleManager viewModuleManager = Singleton<ViewModuleManager>.getSingleton();
+		viewModuleManager.registerViewModule<MenuViewModule>(ViewLayer.VL_BOTTOM);
+		viewModuleManager.registerViewModule<PlayingViewModule>(ViewLayer.VL_BOTTOM);
+		viewModuleManager.registerViewModule<RankViewModule>(ViewLayer.VL_TOP);
+		viewModuleManager.registerViewModule<InputNameViewModule>(ViewLayer.VL_TOP);
+		viewModuleManager.registerViewModule<ResultViewModule>(ViewLayer.VL_TOP);
 	}
 
 	private void initializeLocalData()
@@ -104,7 +104,7 @@ public class GameApp : StateContainer, EventObserver
 
 	protected void loadUserData()
 	{
-		bool flag = false;
+		bool loaded = false;
 		// A missing file, or any read or parse failure, produces a fresh record with a new UUID,
 		// an empty name and score 0. The record is written at once, replacing the unreadable file.
 		if (File.Exists(PlayerScoreFile))
@@ -114,13 +114,13 @@ public class GameApp : StateContainer, EventObserver
 				byte[] bytes = File.ReadAllBytes(PlayerScoreFile);
 				ProbuffDeserializer<Probuff.PlayerScore> probuffDeserializer = new ProbuffDeserializer<Probuff.PlayerScore>();
 				_PlayerScore = probuffDeserializer.deserialize(bytes) as Probuff.PlayerScore;
-				flag = true;
+				loaded = true;
 			}
 			catch (Exception)
 			{
 			}
 		}
-		if (!flag)
+		if (!loaded)
 		{
 			_PlayerScore = new Probuff.PlayerScore();
 			_PlayerScore.userUUID = Guid.NewGuid().ToString();
@@ -160,8 +160,8 @@ public class GameApp : StateContainer, EventObserver
 		{
 			// The payload is expected to be a GCShowInterAD. Its flag overwrites the global
 			// ShowInterAd.
-			GCShowInterAD gCShowInterAD = eventObject.m_eventData as GCShowInterAD;
-			GameConfig.ShowInterAd = gCShowInterAD.isShow;
+			GCShowInterAD reply = eventObject.m_eventData as GCShowInterAD;
+			GameConfig.ShowInterAd = reply.isShow;
 			Debug.Log("result:" + GameConfig.ShowInterAd);
 			break;
 		}

@@ -49,7 +49,7 @@ public class HttpClientTest : HttpClient
 	}
 	protected class ResponseListener : EventObserver
 	{
-		#region EventTool.EventObserver Members
+		#region EventObserver Members
 		public void handleEvent(EventObject eventObject)
 		{
 			switch (eventObject.m_eventId)

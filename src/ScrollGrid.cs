@@ -147,16 +147,16 @@ public class ScrollGrid : MonoBehaviour {
 
         var scrollRectTrans = ScrollRect.GetComponent<RectTransform>();
         var topOfContentTransLocalY = ScrollContent.transform.localPosition.y - scrollRectTrans.rect.height * (1 - scrollRectTrans.pivot.y);
-        // This holds the lowest visible index: the top row times the column count. An offset of
-        // 250, a cell height of 100 and 3 columns give 2*3 = 6.
-        int maxVisibleItemIndex = ((int)(topOfContentTransLocalY/ GridItemHeight)) * m_colCount;
+        // The top row times the column count. An offset of 250, a cell height of 100 and 3 columns
+        // give 2*3 = 6.
+        int firstVisibleItemIndex = ((int)(topOfContentTransLocalY/ GridItemHeight)) * m_colCount;
         // The window is as long as the pool. With a pool of 18, indexes 6..23 are shown.
-        int minVisibleItemIndex = maxVisibleItemIndex + m_maxItemCount - 1;
+        int lastVisibleItemIndex = firstVisibleItemIndex + m_maxItemCount - 1;
 
-        maxVisibleItemIndex = Mathf.Max(maxVisibleItemIndex, 0);
+        firstVisibleItemIndex = Mathf.Max(firstVisibleItemIndex, 0);
         // With ItemCount 0 this becomes -1, so nothing is assigned below and every view stays
         // hidden.
-        minVisibleItemIndex = Mathf.Min(minVisibleItemIndex, ItemCount - 1);
+        lastVisibleItemIndex = Mathf.Min(lastVisibleItemIndex, ItemCount - 1);
 
         var cachedItemIndexes = new List<int>();
         var cachedItems = new Stack<GridItem>();
@@ -164,7 +164,7 @@ public class ScrollGrid : MonoBehaviour {
         // Views still inside the window keep their index and content. The rest are hidden and
         // stacked for reuse.
         foreach (var item in m_allListItems) {
-            if (item.Index >= maxVisibleItemIndex && item.Index <= minVisibleItemIndex) {
+            if (item.Index >= firstVisibleItemIndex && item.Index <= lastVisibleItemIndex) {
                 if (m_forceRefreshAll) {
                     OnRefreshListItem(item);
                 }
@@ -182,7 +182,7 @@ public class ScrollGrid : MonoBehaviour {
 
         // The window is never longer than the pool, so each index without a view can take one from
         // the stack.
-        for (int itemIndex = maxVisibleItemIndex; itemIndex <= minVisibleItemIndex; ++itemIndex) {
+        for (int itemIndex = firstVisibleItemIndex; itemIndex <= lastVisibleItemIndex; ++itemIndex) {
             if (!cachedItemIndexes.Contains(itemIndex)) {
                 GridItem item = cachedItems.Pop();
                 if (item != null) {

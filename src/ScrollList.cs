@@ -137,21 +137,21 @@ public class ScrollList : MonoBehaviour {
 
         var scrollRectTrans = ScrollRect.GetComponent<RectTransform>();
         var topOfContentTransLocalY = ScrollContent.transform.localPosition.y - scrollRectTrans.rect.height * (1 - scrollRectTrans.pivot.y);
-        // This holds the lowest visible index. An offset of 250 with 100-high rows gives index 2.
-        int maxVisibleItemIndex = ((int)(topOfContentTransLocalY/ ListItemHeight));
+        // An offset of 250 with 100-high rows gives index 2.
+        int firstVisibleItemIndex = ((int)(topOfContentTransLocalY/ ListItemHeight));
         // The window is as long as the pool. With 6 views, indexes 2..7 are shown.
-        int minVisibleItemIndex = maxVisibleItemIndex + m_maxItemCount - 1;
+        int lastVisibleItemIndex = firstVisibleItemIndex + m_maxItemCount - 1;
 
-        maxVisibleItemIndex = Mathf.Max(maxVisibleItemIndex, 0);
+        firstVisibleItemIndex = Mathf.Max(firstVisibleItemIndex, 0);
         // With ItemCount 0 this becomes -1, so every view stays hidden.
-        minVisibleItemIndex = Mathf.Min(minVisibleItemIndex, ItemCount - 1);
+        lastVisibleItemIndex = Mathf.Min(lastVisibleItemIndex, ItemCount - 1);
 
         var cachedItemIndexes = new List<int>();
         var cachedItems = new Stack<ListItem>();
 
         // Views still in the window keep their content. The rest are hidden and stacked for reuse.
         foreach (var item in m_allListItems) {
-            if (item.Index >= maxVisibleItemIndex && item.Index <= minVisibleItemIndex) {
+            if (item.Index >= firstVisibleItemIndex && item.Index <= lastVisibleItemIndex) {
                 if (m_forceRefreshAll) {
                     OnRefreshListItem(item);
                 }
@@ -167,7 +167,7 @@ public class ScrollList : MonoBehaviour {
 
         m_forceRefreshAll = false;
 
-        for (int itemIndex = maxVisibleItemIndex; itemIndex <= minVisibleItemIndex; ++itemIndex) {
+        for (int itemIndex = firstVisibleItemIndex; itemIndex <= lastVisibleItemIndex; ++itemIndex) {
             if (!cachedItemIndexes.Contains(itemIndex)) {
                 ListItem item = cachedItems.Pop();
                 if (item != null) {

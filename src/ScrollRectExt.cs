@@ -13,7 +13,7 @@ public class ScrollRectExt : ScrollRect {
     private bool m_preContentPositionChanged = false;
     private bool m_contentPositionChanged = false;
     private float crossFadeTime = 0.4f;
-    private Vector2 m_preContentAnchoredPositionChanged = Vector2.zero;
+    private Vector2 m_preContentAnchoredPosition = Vector2.zero;
 
     private void crossFadeImageAlpha(GameObject rootGameObject, float toAlpha, float duation) {
         var imageCpt = rootGameObject.GetComponentsInChildren<Image>();
@@ -44,7 +44,7 @@ public class ScrollRectExt : ScrollRect {
             setImageAlpha(verticalScrollbar.gameObject, 0.0f);
         }
 
-        m_preContentAnchoredPositionChanged = content.anchoredPosition;
+        m_preContentAnchoredPosition = content.anchoredPosition;
     }
 
     protected override void LateUpdate() {
@@ -63,8 +63,8 @@ public class ScrollRectExt : ScrollRect {
         m_preContentPositionChanged = m_contentPositionChanged;
         // Movement is measured against the previous LateUpdate, so the fade-in begins one frame
         // after the content first moves.
-        m_contentPositionChanged = content.anchoredPosition != m_preContentAnchoredPositionChanged;
-        m_preContentAnchoredPositionChanged = content.anchoredPosition;
+        m_contentPositionChanged = content.anchoredPosition != m_preContentAnchoredPosition;
+        m_preContentAnchoredPosition = content.anchoredPosition;
 
     }
 

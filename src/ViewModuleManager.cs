@@ -234,9 +234,9 @@ public class ViewModuleManager : RegisterAble<string, ViewModule>
         {
             // The panel is built once and then only shown again while it stays open.
             m_panelRoots[viewName] = viewModule.onCreate();
-            RectTransform RectTransform = m_panelRoots[viewName].transform as RectTransform;
+            RectTransform panelTransform = m_panelRoots[viewName].transform as RectTransform;
             // false keeps the panel's local layout instead of its world position.
-            RectTransform.SetParent(getLayerRoot(getViewLayer(viewModule)).transform, false);
+            panelTransform.SetParent(getLayerRoot(getViewLayer(viewModule)).transform, false);
         }
         m_panelRoots[viewName].SetActive(true);
         MonoBehaviour monoBehaviour = viewModule as MonoBehaviour;
