@@ -130,7 +130,7 @@ public class MovementControllor : RegisterAble<string, MovementAffector>
             m_currentMovementAffector.execute(deltaTime);
         }
 
-        // step3: 场景边界检查
+        // 场景边界检查
         float reflectXSpeedRate = GameConfig.XSpeedReflectRate;
         float reflectXSpeedMin = GameConfig.XSpeedReflectMin;
         float reflectYSpeedRate = GameConfig.YSpeedReflectRate;
