@@ -28,23 +28,20 @@ public class HttpClientTest : HttpClient
 		base.Update();
 		if (m_sending == false)
 		{
-			CGScoreList cgScoreList;
-			System.Random random;
-			int randomValue;
-				if (testCount-- > 0)
-				{
-					cgScoreList = new CGScoreList();
-					// A new Random is made each frame; instances made close together can give the
-					// same values.
-					random = new System.Random();
-					randomValue = random.Next(1, 1000000);
-					Debug.Log(randomValue);
-					cgScoreList.userUUID = "TestNew" + randomValue;
-					cgScoreList.userScore = random.Next(1, 1000000);
-					cgScoreList.userName = "Test" + random.Next(1, 1000000);
-					// CGScoreList is sent, and replies arrive as GCScoreList events through the listener.
-					sendMessage(MessageIDs.CGScoreList, cgScoreList);
-				}
+			if (testCount-- > 0)
+			{
+				CGScoreList cgScoreList = new CGScoreList();
+				// A new Random is made each frame; instances made close together can give the
+				// same values.
+				System.Random random = new System.Random();
+				int randomValue = random.Next(1, 1000000);
+				Debug.Log(randomValue);
+				cgScoreList.userUUID = "TestNew" + randomValue;
+				cgScoreList.userScore = random.Next(1, 1000000);
+				cgScoreList.userName = "Test" + random.Next(1, 1000000);
+				// CGScoreList is sent, and replies arrive as GCScoreList events through the listener.
+				sendMessage(MessageIDs.CGScoreList, cgScoreList);
+			}
 		}
 	}
 	protected class ResponseListener : EventObserver
