@@ -56,8 +56,6 @@ public class AnimationMovementAffector : MovementAffector
             m_animationState.time += delta;
         }
 
-        Vector3 currentPosition = m_parentMovementController.getPosition();
-
         // reset moveHelper position
         Vector3 moveHelperPosition = m_moveHelper.transform.position;
         moveHelperPosition.z = 0;
@@ -73,7 +71,7 @@ public class AnimationMovementAffector : MovementAffector
         if (m_inverseX) {
             moveHelperPosition.x *= -1;
         }
-        currentPosition = m_originPosition + moveHelperPosition;
+        Vector3 currentPosition = m_originPosition + moveHelperPosition;
         m_parentMovementController.setPosition(currentPosition);
         
         currentPosition = m_parentMovementController.getPosition();
